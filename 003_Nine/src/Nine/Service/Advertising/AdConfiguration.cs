@@ -1,0 +1,23 @@
+/*
+ * Enumerations naming the ad providers a client can use and where a banner or skyscraper ad is
+ * placed.
+ */
+namespace Nine.Service.Advertising
+{
+    public enum AdProvider
+    {
+        None,
+        PubCenter,
+        Solsaro,
+        MsnAd,
+        Smartmad,
+        Smaato,
+        AdBuddiz,
+    }
+
+    public enum AdPlacement
+    {
+        Banner,
+        Skyscraper,
+    }
+}

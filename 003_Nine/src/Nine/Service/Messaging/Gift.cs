@@ -1,0 +1,5 @@
+using Nine.Storage;
+
+namespace Nine.Service.Messaging
+{
+}

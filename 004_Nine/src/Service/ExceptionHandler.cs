@@ -1,0 +1,182 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Nine.Storage;
+
+namespace Nine.Service
+{
+    public static class ExceptionHandler
+    {
+        public static event Func<Exception, bool> Filter;        
+        public static event Action<ClientException> Inspector;
+
+        public static Func<IStorage> Storage { get; set; }
+
+        static ExceptionHandler()
+        {
+            ExceptionHandler.Filter += IsNetworkException;
+            TaskScheduler.UnobservedTaskException += (sender, e) => ExceptionHandler.Error(e.Exception);
+        }
+
+        public static void TryAction(Action action)
+        {
+            try
+            {
+                action.Invoke();
+            }
+            catch (Exception e)
+            {
+                Error(e);
+            }
+        }
+
+        public async static void Try(Func<Task> action)
+        {
+            try
+            {
+                await action.Invoke();
+            }
+            catch (Exception e)
+            {
+                Error(e);
+            }
+        }
+
+        public static bool IsNetworkException(Exception ex)
+        {
+            if (ex is TimeoutException)
+            {
+                return true;
+            }
+
+            var webEx = ex as WebException;
+            if (webEx != null && webEx.Status != WebExceptionStatus.Success)
+            {
+                return true;
+            }
+
+            if (ex is HttpRequestException)
+            {
+                return true;
+            }
+
+            var stsEx = ex as PackageException;
+            if (stsEx != null && stsEx.Status == PackageStatus.Unavailable)
+            {
+                return true;
+            }
+
+            if (ex.GetType().FullName == "System.Net.Sockets.SocketException")
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        public static void Error(Exception e)
+        {
+            try
+            {
+                if (e == null)
+                    return;
+
+                var filter = Filter;
+                if (filter != null)
+                {
+                    var canceled = filter.GetInvocationList().Any(f => (bool)f.DynamicInvoke(e));
+                    if (canceled)
+                        return;
+                }
+
+                var text = SafeGetExceptionText(e);
+                if (string.IsNullOrEmpty(text))
+                    return;
+
+                SaveException(text);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private async static void SaveException(string exceptionText)
+        {
+            try
+            {
+                var storage = GetStorage();
+                if (storage == null)
+                    return;
+
+                var e = new ClientException
+                {
+                    Exception = exceptionText,
+                };
+
+                var action = Inspector;
+                if (action != null)
+                    action(e);
+
+                await storage.Put(e);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public async static void Upload(IServiceClient http)
+        {
+            if (http == null)
+                throw new ArgumentNullException("http");
+
+            var exceptionStore = GetStorage();
+            if (exceptionStore == null)
+                return;
+
+            try
+            {
+                var exceptions = await exceptionStore.Range<ClientException>();
+                var counts = exceptions.GroupBy(x => x.Exception).ToDictionary(x => x.First(), x => x.Count(), new ClientException.EqualityComparer());
+                var values = counts.Keys.ToArray();
+                if (!values.Any())
+                    return;
+
+                foreach (var value in values)
+                    value.Count = counts[value];
+
+                await Task.WhenAll(exceptions.Select(x => exceptionStore.Delete<ClientException>(x.GetKey())));
+            }
+            catch (Exception e)
+            {
+                Error(e);
+            }
+        }
+
+        private static IStorage GetStorage()
+        {
+            try
+            {
+                return Storage != null ? Storage() : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        private static string SafeGetExceptionText(Exception e)
+        {
+            try
+            {
+                var text = e.ToString();
+                return text;
+            }
+            catch
+            {
+                return "<Error>";
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nine.Application
+{
+    public interface IView<T> : IView
+    {
+        void UpdateView(T value);
+    }
+}
