@@ -3,7 +3,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Nine.Service.Application;
 using Nine.Storage;
+using Nine.Transport;
 
 namespace Nine.Service
 {
@@ -32,7 +34,12 @@ namespace Nine.Service
             }
         }
 
-        public async static void Try(Func<Task> action)
+        /// <summary>
+        /// Shows a message to the user; Try with a message passes it here when the action fails.
+        /// </summary>
+        public static Action<string> OnError { get; set; }
+
+        public async static Task Try(Func<Task> action)
         {
             try
             {
@@ -41,6 +48,32 @@ namespace Nine.Service
             catch (Exception e)
             {
                 Error(e);
+            }
+        }
+
+        public async static Task Try(string errorMessage, Func<Task> action)
+        {
+            try
+            {
+                await action.Invoke();
+            }
+            catch (Exception e)
+            {
+                Error(e);
+                OnError?.Invoke(errorMessage);
+            }
+        }
+
+        public async static Task<T> Try<T>(Func<Task<T>> action, T defaultValue)
+        {
+            try
+            {
+                return await action.Invoke();
+            }
+            catch (Exception e)
+            {
+                Error(e);
+                return defaultValue;
             }
         }
 
@@ -126,7 +159,7 @@ namespace Nine.Service
             }
         }
 
-        public async static void Upload(IServiceClient http)
+        public async static void Upload(ITransport http)
         {
             if (http == null)
                 throw new ArgumentNullException("http");
@@ -137,8 +170,8 @@ namespace Nine.Service
 
             try
             {
-                var exceptions = await exceptionStore.Range<ClientException>();
-                var counts = exceptions.GroupBy(x => x.Exception).ToDictionary(x => x.First(), x => x.Count(), new ClientException.EqualityComparer());
+                var exceptions = await exceptionStore.Range<ClientException>(null, null);
+                var counts = exceptions.GroupBy(x => x.Exception).ToDictionary(x => x.First(), x => x.Count());
                 var values = counts.Keys.ToArray();
                 if (!values.Any())
                     return;

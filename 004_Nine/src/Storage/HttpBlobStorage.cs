@@ -32,7 +32,7 @@ namespace Nine.Storage
 
         public IBlobStorage Cache { get; private set; }
 
-        public HttpBlobStorage(string endpoint, HttpMessageHandler handler = null, IBlobStorage cache = null, params string[] cndEndpoints)
+        public HttpBlobStorage(string endpoint, string authorization, HttpMessageHandler handler = null, IBlobStorage cache = null, params string[] cndEndpoints)
         {
             this.Cache = cache;
 
@@ -45,6 +45,8 @@ namespace Nine.Storage
             }
 
             this._client = new HttpClient(handler ?? HttpClientSettings.DefaultMessageHandler) { BaseAddress = new Uri(this._endpoint) };
+            if (!string.IsNullOrEmpty(authorization))
+                this._client.DefaultRequestHeaders.Add("Authorization", authorization);
             this._cndClients = cndEndpoints.Select(e => new HttpClient { BaseAddress = new Uri(e) }).ToArray();
             this._cndClients = _cndClients.Concat(new HttpClient[] { this._client }).ToArray();
             Timeout = TimeSpan.FromMinutes(3);

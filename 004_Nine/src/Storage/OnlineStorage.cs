@@ -1,4 +1,5 @@
 using Nine.Service;
+using Nine.Transport;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,10 +9,10 @@ namespace Nine.Storage
 {
     public class OnlineStorage<T> : IStorage<T> where T : class, IKeyed, new()
     {
-        private readonly IServiceClient client;
+        private readonly ITransport client;
         private readonly bool isUserObject = typeof(IOwned).GetTypeInfo().IsAssignableFrom(typeof(T).GetTypeInfo());
 
-        public OnlineStorage(IServiceClient client)
+        public OnlineStorage(ITransport client)
         {
             this.client = client;
         }
@@ -21,24 +22,24 @@ namespace Nine.Storage
             return client.Get<T>(GetKeyForUserObject(key));
         }
 
-        public Task<IEnumerable<T>> Range(string minKey, string maxKey, int? count)
+        public async Task<IEnumerable<T>> Range(string minKey, string maxKey, int? count)
         {
-            return client.Find<FindByKey, T>(new FindByKey(typeof(T), GetKeyForUserObject(minKey), GetKeyForUserObject(maxKey)) { Count = count });
+            return await client.Find<FindByKey, T>(new FindByKey(typeof(T), GetKeyForUserObject(minKey), GetKeyForUserObject(maxKey)) { Count = count });
         }
 
-        public Task Put(T value)
+        public Task Put(string key, T value)
         {
             return client.Put(value);
         }
 
-        public async Task<bool> Add(T value)
+        public async Task<bool> Add(string key, T value)
         {
             try
             {
                 await client.Post(value);
                 return true;
             }
-            catch (PackageException e) when (e.Status == PackageStatus.AlreadyExists)
+            catch (PackageException e) when (e.Status == PackageStatus.PreconditionFailed)
             {
                 return false;
             }
@@ -51,7 +52,7 @@ namespace Nine.Storage
                 await client.Delete<T>(GetKeyForUserObject(key));
                 return true;
             }
-            catch (PackageException e) when (e.Status == PackageStatus.NotFound || e.Status == PackageStatus.AlreadyExists)
+            catch (PackageException e) when (e.Status == PackageStatus.NotFound || e.Status == PackageStatus.PreconditionFailed)
             {
                 return false;
             }

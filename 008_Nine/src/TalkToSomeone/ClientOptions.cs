@@ -29,8 +29,8 @@ namespace TalkToSomeone
             _handler = new Lazy<HttpMessageHandler>(() => messageHandler);
         }
 
-        // Default message URL
-        const string DefaultUrl = "https://messaging.example/api/";
+        // Default message URL; the TALKTOSOMEONE_URL environment variable points it elsewhere
+        static string DefaultUrl => Environment.GetEnvironmentVariable("TALKTOSOMEONE_URL") ?? "https://messaging.example/api/";
 
         /// <summary>
         /// Gets the URL of the back-end service

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Nine.Storage.Compatibility;
-using Nine.Storage.Helpers;
-using Nine.Storage.LinqToStorage;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

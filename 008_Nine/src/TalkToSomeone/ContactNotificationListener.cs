@@ -20,7 +20,7 @@ namespace TalkToSomeone
 
         public void HandleNotification(TransportListener transport, IStorage storage)
         {
-            transport.On<Contact>(OnContact, throwOnError: false);
+            transport.On<Contact>(OnContact);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Nine.Service;
 using Nine.Service.Application;
 using Nine.Service.Messaging;
-using Nine.Service.Security;
 using Nine.Storage;
 using Nine.Storage.Compatibility;
 using Nine.Transport;

@@ -5,6 +5,10 @@ namespace TalkToSomeone
         void UpdateView(T change);
     }
 
+    public interface IView : IView<ViewChange>
+    {
+    }
+
     /// <summary>
     /// Flags combine with bitwise OR; each named change owns a distinct single bit.
     /// </summary>

@@ -17,7 +17,6 @@ namespace TalkToSomeone
     public class MatchViewModel : INotificationListener
     {
         private readonly AppState _context;
-        private readonly IGeolocator _geolocator;
         private readonly MessagingConfig _config;
         private readonly Func<ProfileViewModel> _profileFactory;
         private readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
@@ -28,12 +27,11 @@ namespace TalkToSomeone
         /// </summary>
         public bool IsMatching => !_completion?.Task.IsCompleted ?? false;
 
-        public MatchViewModel(Func<ProfileViewModel> profile, AppState context, MessagingConfig config, IGeolocator geolocator)
+        public MatchViewModel(Func<ProfileViewModel> profile, AppState context, MessagingConfig config)
         {
             _config = config;
             _profileFactory = profile;
             _context = context;
-            _geolocator = geolocator;
         }
 
         public void HandleNotification(TransportListener transport, IStorage storage)
@@ -63,7 +61,7 @@ namespace TalkToSomeone
                 var roomName = locale;
                 // The room is the locale plus, when known, the age group. For example, "en" with
                 // Teen gives "en-Teen". An explicit group overrides the room.
-                if (profile.AgeGroup != AgeGroup.Unknown)
+                if (profile.AgeGroup != AgeGroup.None)
                 {
                     roomName = roomName + "-" + profile.AgeGroup;
                 }

@@ -98,14 +98,15 @@ namespace TalkToSomeone
             return userId;
         }
 
-        // Handle the create 
+        // Handle the create; it runs inside the base constructor, before _config is set, so the
+        // first run's AppViewModel fills in the default language
         protected override Profile OnCreate()
         {
             return new Profile
             {
                 UserId = Key,
-                Language = _config.DefaultLanguage,
-                Locale = _config.DefaultLanguage,
+                Language = _config?.DefaultLanguage,
+                Locale = _config?.DefaultLanguage,
             };
         }
 

@@ -102,6 +102,7 @@ namespace TalkToSomeone
         {
             if (string.IsNullOrEmpty(key))
                 throw new ArgumentNullException(nameof(key));
+            _key = key; // OnCreate reads Key before Init sets it
 
             // The load runs on the thread pool with ConfigureAwait(false), and .Result blocks the
             // caller until it completes. A failure reaches the caller wrapped in an

@@ -7,6 +7,7 @@
  * registers the push channel in the background. Logout deletes the server-side login, waiting for
  * it for at most half a second.
  */
+using Nine.Service.Http;
 using Nine.Application;
 using Nine.Storage;
 using Nine.Transport;

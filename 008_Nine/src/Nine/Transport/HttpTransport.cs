@@ -1,4 +1,5 @@
 using Nine.Formatting;
+using Nine.Service.Http;
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;

@@ -11,5 +11,6 @@ namespace Nine.Transport
         Unauthorized,
         PreconditionFailed,
         NotFound,
+        Unavailable,
     }
 }

@@ -16,6 +16,7 @@ namespace Nine.Service.Messaging
     public enum MessageStatus
     {
         None,
+        Pending = None,
         Sending,
         Sent,
         Failed,

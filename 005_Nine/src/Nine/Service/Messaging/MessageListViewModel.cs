@@ -8,25 +8,29 @@
  */
 using Nine;
 using Nine.Application;
-using Nine.Application.Audio;
+using Nine.Audio;
 using Nine.Service;
-using Nine.Service.Http;
+using Nine.Transport;
 using Nine.Storage;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using TalkToSomeone.Resources;
+using AppState = TalkToSomeone.AppState;
+using Command = TalkToSomeone.Command;
+using ContactViewModel = TalkToSomeone.ContactViewModel;
 
 namespace Nine.Service.Messaging
 {
     public class MessageListViewModel : INotifyPropertyChanged
     {
-        private readonly MessagingContext _context;
+        private readonly AppState _context;
         private readonly Func<Message, IEnumerable<MessageViewModel>, MessageViewModel> _messageFactory;
         /// <summary>
         /// Created on first read of Messages or MessagesLoader; its factory also assigns
@@ -201,8 +205,9 @@ namespace Nine.Service.Messaging
 
         public event System.Action<MessageViewModel> MessageToSendAdded;
 
-        public MessageListViewModel(string to, Func<Message, IEnumerable<MessageViewModel>, MessageViewModel> messageFactory, Func<string, ContactViewModel> contactFactory, HttpSyncSource http, MessagingContext context)
+        public MessageListViewModel(ContactViewModel contact, TransportListener http, AppState context)
         {
+            var to = contact.Data.ContactId;
             if (string.IsNullOrEmpty(to))
             {
                 throw new ArgumentNullException(nameof(to));
@@ -210,8 +215,8 @@ namespace Nine.Service.Messaging
 
             _to = to;
             _context = context;
-            _messageFactory = messageFactory;
-            _contact = contactFactory(to);
+            _messageFactory = (m, list) => new MessageViewModel(m, this, context);
+            _contact = contact;
             _isReversed = context.Config.ReverseMessageList;
 
             _messages = new Lazy<IReadOnlyList<MessageViewModel>>(() =>
@@ -226,7 +231,7 @@ namespace Nine.Service.Messaging
                 // IncrementalLoadSize. The factory wraps each stored Message and receives the
                 // current list in oldest-first order, reversed back when the display is
                 // newest-first.
-                var loader = new StorageCollection<Message, MessageViewModel>(context.Storage, StorageKey.Get(context.UserId, to), m => messageFactory(m, _isReversed ? sorted.Reverse() : sorted)).WithItems(context.Config.IncrementalLoadSize);
+                var loader = new StorageCollection<Message, MessageViewModel>(context.Storage, StorageKey.Get(context.UserId, to), m => _messageFactory(m, _isReversed ? sorted.Reverse() : sorted)).WithItems(context.Config.IncrementalLoadSize);
                 _messagesLoader = loader;
                 sorted.AddSource(loader);
                 sorted.CollectionChanged += (sender, e) =>
@@ -243,9 +248,9 @@ namespace Nine.Service.Messaging
                 return sorted;
             });
 
-            http.On<Message>(OnMessage);
-            http.On<Typing>(OnTyping);
-            http.On<Speaking>(OnSpeaking);
+            http.On<Message>(m => { OnMessage(m); return Tasks.Completed; });
+            http.On<Typing>(m => { OnTyping(m); return Tasks.Completed; });
+            http.On<Speaking>(m => { OnSpeaking(m); return Tasks.Completed; });
         }
 
         /// <summary>
@@ -258,12 +263,12 @@ namespace Nine.Service.Messaging
             string oldText = _contact.DraftMessage;
             if (oldText != text)
             {
-                _contact.DraftMessage = text;
+                _contact.SetDraft(text);
             }
 
             if (string.IsNullOrEmpty(oldText) && !string.IsNullOrEmpty(text))
             {
-                await _context.Client.Put(new Typing { From = _context.UserId, To = _to });
+                await _context.Transport.Put(new Typing { From = _context.UserId, To = _to });
             }
         }
 
@@ -279,7 +284,7 @@ namespace Nine.Service.Messaging
 
             // The draft is cleared before sending, so the contact no longer holds the text being
             // sent.
-            _contact.DraftMessage = null;
+            _contact.SetDraft(null);
             return Send(new Message { Text = text });
         }
 
@@ -316,7 +321,7 @@ namespace Nine.Service.Messaging
                 return;
             }
 
-            await _context.Client.Put(new Speaking { From = _context.UserId, To = _to });
+            await _context.Transport.Put(new Speaking { From = _context.UserId, To = _to });
         }
 
         public async Task EndAudio(bool send = true)

@@ -3,28 +3,31 @@ using Nine.Storage;
 using System;
 using System.Linq;
 using System.Threading;
-using Nine.Service.Users;
+using Nine.Application;
+using Nine.Transport;
 using TalkToSomeone.Resources;
+using AppState = TalkToSomeone.AppState;
+using Contact = TalkToSomeone.Contact;
 
 namespace Nine.Service.Messaging
 {
     public class MessageNotificationListener : INotificationListener
     {
         private readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
-        private readonly MessagingContext _context;
+        private readonly AppState _context;
         private readonly MessagingConfig _config;
-        private readonly IChatUI _ui;
+        private readonly IChatApp _ui;
 
-        public MessageNotificationListener(MessagingContext context, MessagingConfig config, IChatUI ui)
+        public MessageNotificationListener(AppState context)
         {
             _context = context;
-            _config = config;
-            _ui = ui;
+            _config = context.Config;
+            _ui = context.App;
         }
 
-        public void HandleNotification(Nine.Storage.ISyncSource http, Nine.Storage.IStorage storage)
+        public void HandleNotification(TransportListener http, Nine.Storage.IStorage storage)
         {
-            http.On<Message>(OnMessage);
+            http.On<Message>(m => { OnMessage(m); return Tasks.Completed; });
             storage.On<Message>(OnUpdateLastMessage, true);
         }
 
@@ -34,7 +37,7 @@ namespace Nine.Service.Messaging
             {
                 if (m.To != _context.UserId) return;
                 var contactId = m.From;
-                var contact = await _context.Storage.Get<Contact>(_context.UserId, contactId);
+                var contact = await _context.Storage.Get<Contact>(StorageKey.Get(_context.UserId, contactId));
                 if (contact == null) return;
 
                 m.To = m.From;
@@ -50,7 +53,7 @@ namespace Nine.Service.Messaging
                                 c.UnreadCount++;
                             });
                         }
-                        if (!_ui.InActiveConversation(contactId))
+                        if (!_ui.InConversation(contactId))
                         {
                             var notified = await _context.UI.Notify(StringTable.NewMessage, m.ToString(), NotificationCancellations.GetTokenFor(contactId, TimeSpan.FromSeconds(10)));
                             if (notified)

@@ -161,6 +161,12 @@ namespace System.Collections.ObjectModel
             remove { this.collectionChanged.CollectionChanged -= value; }
         }
 
+        public SortedReadOnlyObservableCollection(Comparison<T> comparison, params IEnumerable<T>[] sources)
+            : base(new SortedObservableCollection<T>(comparison))
+        {
+            ForwardEvents(sources);
+        }
+
         public void AddSource(IEnumerable<T> source)
         {
             this.Items.AddRange(source);

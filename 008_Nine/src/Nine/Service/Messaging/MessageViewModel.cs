@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Humanizer;
-using Nine.Service.Translation;
+using Nine.Service.Translations;
 using Nine.Storage;
 using Nine.Storage.Blobs;
 using Nine.Transport;

@@ -15,6 +15,7 @@ namespace Nine.Service.Messaging
         public int MessageToSendBeforeImage = 10;
         public bool ShowResetBackground = true;
         public bool ReplaceCollectionOnEquals = true;
+        public bool ReverseMessageList;
 
         readonly Lazy<string> _defaultLanguage;
         public string DefaultLanguage { get { return _defaultLanguage.Value; } }
