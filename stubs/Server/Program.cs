@@ -12,23 +12,34 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Server;
 
-var builder = WebApplication.CreateBuilder(args);
-var port = builder.Configuration["port"];
-if (!string.IsNullOrEmpty(port))
-    builder.WebHost.UseUrls("http://127.0.0.1:" + int.Parse(port, CultureInfo.InvariantCulture));
-else if (string.IsNullOrEmpty(builder.Configuration["urls"]))
-    builder.WebHost.UseUrls("http://127.0.0.1:5000");
-builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
-
-var pollSeconds = double.Parse(builder.Configuration["poll-seconds"] ?? "20", CultureInfo.InvariantCulture);
-var api = new Api(new State(TimeSpan.FromSeconds(pollSeconds)));
-
-var app = builder.Build();
-app.Map("/api/{type}/{**id}", (RequestDelegate)api.Handle);
-app.Run();
+ServerHost.Build(args).Run();
 
 namespace Server
 {
+    public static class ServerHost
+    {
+        /// <summary>
+        /// The server for the given command line, not yet started.
+        /// </summary>
+        public static WebApplication Build(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            var port = builder.Configuration["port"];
+            if (!string.IsNullOrEmpty(port))
+                builder.WebHost.UseUrls("http://127.0.0.1:" + int.Parse(port, CultureInfo.InvariantCulture));
+            else if (string.IsNullOrEmpty(builder.Configuration["urls"]))
+                builder.WebHost.UseUrls("http://127.0.0.1:5000");
+            builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+
+            var pollSeconds = double.Parse(builder.Configuration["poll-seconds"] ?? "20", CultureInfo.InvariantCulture);
+            var api = new Api(new State(TimeSpan.FromSeconds(pollSeconds)));
+
+            var app = builder.Build();
+            app.Map("/api/{type}/{**id}", (RequestDelegate)api.Handle);
+            return app;
+        }
+    }
+
     public sealed class Api
     {
         /// <summary>

@@ -223,6 +223,8 @@ namespace Server
                 {
                     if (_notices.TryGetValue(userId, out var list))
                     {
+                        // The client asks from the newest notification it has, so older ones are delivered.
+                        list.RemoveAll(n => n.Time <= from);
                         var newer = list.Where(n => n.Time > from).ToList();
                         if (newer.Count > 0)
                             return new JArray(newer.Select(n => n.ToJson()));
