@@ -50,7 +50,9 @@ namespace PCLStorage
 
         class LocalFileSystem : IFileSystem
         {
-            public IFolder LocalStorage => new Folder(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+            // On .NET (unlike Xamarin.Android) Personal is $HOME/Documents, or "" when missing;
+            // UserProfile is HOME.
+            public IFolder LocalStorage => new Folder(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
         }
     }
 

@@ -250,33 +250,33 @@ namespace TalkToSomeone
 
         private class MessageData : IKeyed
         {
-            public TimeSpan AudioDuration { get; }
+            public TimeSpan AudioDuration { get; set; }
 
-            public string AudioId { get; }
+            public string AudioId { get; set; }
 
-            public string ContactCard { get; }
+            public string ContactCard { get; set; }
 
-            public string From { get; }
+            public string From { get; set; }
 
-            public string Id { get; }
+            public string Id { get; set; }
 
-            public string Audio { get; }
+            public string Audio { get; set; }
 
-            public string Image { get; }
+            public string Image { get; set; }
 
-            public string ImageId { get; }
+            public string ImageId { get; set; }
 
-            public string PromotionUrl { get; }
+            public string PromotionUrl { get; set; }
 
-            public MessageStatus Status { get; }
+            public MessageStatus Status { get; set; }
 
-            public string Text { get; }
+            public string Text { get; set; }
 
-            public DateTime Time { get; }
+            public DateTime Time { get; set; }
 
-            public string To { get; }
+            public string To { get; set; }
 
-            public string UserId { get; }
+            public string UserId { get; set; }
 
             public string GetKey()
             {
@@ -289,17 +289,17 @@ namespace TalkToSomeone
         private class Credential : IKeyed
         {
             public static readonly string Default = "Default";
-            public string UserId { get; }
+            public string UserId { get; set; }
 
-            public string Password { get; }
+            public string Password { get; set; }
 
-            public string Schema { get; }
+            public string Schema { get; set; }
 
-            public string Token { get; }
+            public string Token { get; set; }
 
-            public string ProfileName { get; }
+            public string ProfileName { get; set; }
 
-            public string Name { get; }
+            public string Name { get; set; }
 
             public string GetKey()
             {

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Nine.Formatting;
+using Nine.Service;
+using Nine.Storage;
+using Nine.Transport;
+using SQLite.Net.Interop;
+using Xunit;
+
+namespace TalkToSomeone.Tests
+{
+    /// <summary>
+    /// Tests that set HOME or ClientStorageProvider.SqlitePlatform; they run alone, one at a time.
+    /// </summary>
+    [CollectionDefinition("Files", DisableParallelization = true)]
+    public class FilesCollection : ICollectionFixture<FilesFixture> { }
+
+    public sealed class FilesFixture : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "tts-files-" + Guid.NewGuid().ToString("N"));
+
+        public string NewFolder() => Directory.CreateDirectory(Path.Combine(Root, Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>
+        /// HOME and a SQLite platform for the program's file stores, restored when disposed.
+        /// </summary>
+        public IDisposable Use(string home) => new Scope(home);
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Root, true); } catch { }
+        }
+
+        class Scope : IDisposable
+        {
+            readonly string _home = Environment.GetEnvironmentVariable("HOME");
+            readonly ISQLitePlatform _platform = ClientStorageProvider.SqlitePlatform;
+
+            public Scope(string home)
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+                ClientStorageProvider.SqlitePlatform = new TestSqlitePlatform();
+            }
+
+            public void Dispose()
+            {
+                ClientStorageProvider.SqlitePlatform = _platform;
+                Environment.SetEnvironmentVariable("HOME", _home);
+            }
+        }
+    }
+
+    public class TestSqlitePlatform : ISQLitePlatform { }
+
+    [Collection("Files")]
+    public class StorageTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture _server;
+        readonly FilesFixture _files;
+
+        public StorageTests(ServerFixture server, FilesFixture files)
+        {
+            _server = server;
+            _files = files;
+        }
+
+        static Task<AppState> Start(UiThread ui, Account account, string url)
+        {
+            var host = new FakeHost();
+            return ui.Run(() => new AppState(account, host, host, host, host, host, new ClientOptions(url)));
+        }
+
+        [Fact]
+        public async Task WhatOneAppStateStoresTheNextReadsFromTheSameFiles()
+        {
+            // Sqlite<T>.Database binds each type's file once a process, so every run uses one HOME.
+            using (_files.Use(Path.Combine(_files.Root, "app")))
+            using (var ui = new UiThread())
+            {
+                var userId = "u" + Guid.NewGuid().ToString("N");
+                var account = new Account(userId, AuthenticationToken.Basic(userId, "secret", "Guest"));
+                // No server answers, so only the files can carry the change.
+                var first = await Start(ui, account, "http://127.0.0.1:9/api/");
+                await ui.Run(() => first.Profile.ChangeMode(PairingMode.GirlToGirl));
+                first.Dispose();
+
+                var second = await Start(ui, account, "http://127.0.0.1:9/api/");
+                second.Dispose();
+                Assert.Equal(PairingMode.GirlToGirl, second.Profile.Data.PairingMode);
+            }
+        }
+
+        [Fact]
+        public async Task ProfileChangeReachesTheServerAndASecondInstall()
+        {
+            var account = await Account.Guest(_server.Url);
+            using (var ui = new UiThread())
+            {
+                // Memory storage: each AppState is a fresh install.
+                var first = await Start(ui, account, _server.Url);
+                await ui.Run(() => first.Profile.ChangeMode(PairingMode.GuyToGirl));
+                first.Dispose();
+
+                var second = await Start(ui, account, _server.Url);
+                second.Dispose();
+                Assert.Equal(PairingMode.GuyToGirl, second.Profile.Data.PairingMode);
+            }
+        }
+
+        [Theory]
+        [InlineData("Time", false)]
+        [InlineData("UnreadCount", false)]
+        [InlineData("LastMessage", false)]
+        [InlineData("Name", true)]
+        public async Task ContactPutIsSentUnlessOnlyUnsyncedPropertiesChanged(string property, bool sent)
+        {
+            var account = await Account.Guest(_server.Url);
+            var transport = new HttpTransport(_server.Url, account.Token.ToString());
+            var storage = new StorageContainer(new ClientStorageProvider(() => transport));
+            var contact = new Contact { UserId = account.UserId, ContactId = "c1", Name = "Ann" };
+            await storage.Put(contact);
+
+            Action<Contact> change = property switch
+            {
+                "Time" => c => c.Time = c.Time.AddDays(1),
+                "UnreadCount" => c => c.UnreadCount = 3,
+                "LastMessage" => c => c.LastMessage = "hi",
+                _ => c => c.Name = "Bob",
+            };
+            change(contact);
+            await storage.Put(contact);
+
+            var remote = await transport.Get<Contact>("c1");
+            var p = typeof(Contact).GetProperty(property);
+            Assert.Equal(sent, Equals(p.GetValue(contact), p.GetValue(remote)));
+        }
+
+        [Fact]
+        public async Task RangeReplacesLocalConnectsWithTheServerOnes()
+        {
+            var account = await Account.Guest(_server.Url);
+            var transport = new HttpTransport(_server.Url, account.Token.ToString());
+            await transport.Put(new Connect { UserId = account.UserId, Provider = "Facebook" });
+            var storage = new StorageContainer(new ClientStorageProvider(() => transport));
+            // Connect is not synced on write, so the server never hears of this one.
+            await storage.Put(new Connect { UserId = account.UserId, Provider = "Weibo" });
+
+            var deadline = DateTime.UtcNow.AddSeconds(10);
+            string[] providers;
+            do
+            {
+                await Task.Delay(50);
+                providers = (await storage.List<Connect>(account.UserId)).Select(c => c.Provider).ToArray();
+            } while (!providers.SequenceEqual(new[] { "Facebook" }) && DateTime.UtcNow < deadline);
+            Assert.Equal(new[] { "Facebook" }, providers);
+        }
+
+        [Theory]
+        [InlineData("u1|c1", "c1")]
+        [InlineData("u1|a|b", "a|b")]
+        [InlineData("u1", "")]
+        public async Task OnlineStorageSendsOwnedKeysWithoutTheOwnerPrefix(string key, string sent)
+        {
+            var transport = new RecordingTransport();
+            await new OnlineStorage<Contact>(transport).Get(key);
+            await new OnlineStorage<Contact>(transport).Delete(key);
+            await new OnlineStorage<Note>(transport).Get(key);
+
+            Assert.Equal(new[] { sent, sent, key }, transport.Requests.Select(r => r.Id));
+        }
+
+        [Fact]
+        public void StorageKeysSortLikeTheirValues()
+        {
+            var early = DateTime.MinValue.AddDays(1);
+            var late = new DateTime(2016, 1, 1);
+            var pairs = new[]
+            {
+                (StorageKey.Get("u", early), StorageKey.Get("u", late)),
+                (StorageKey.Get("u", DateTime.MaxValue - late), StorageKey.Get("u", DateTime.MaxValue - early)),
+                (StorageKey.Get("u", TimeSpan.FromSeconds(9)), StorageKey.Get("u", TimeSpan.FromSeconds(10))),
+                (StorageKey.Get("u", false), StorageKey.Get("u", true)),
+                (StorageKey.Get("u", (PairingMode)9), StorageKey.Get("u", (PairingMode)10)),
+            };
+            Assert.All(pairs, p => Assert.True(string.CompareOrdinal(p.Item1, p.Item2) < 0, p.Item1 + " < " + p.Item2));
+
+            var min = StorageKey.Get("u") + StorageKey.Separator;
+            Assert.True(StorageKey.IsIncrement(min, StorageKey.Increment(min)));
+            Assert.All(pairs, p => Assert.True(string.CompareOrdinal(p.Item2, StorageKey.Increment(min)) < 0));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task RangeIsOrdinalFromMinUpToMaxWithEmptyBoundsOpen(bool sqlite)
+        {
+            IStorage<Note> store = sqlite
+                ? new SqliteStorage<Note>(Path.Combine(_files.NewFolder(), "Note"), new TestSqlitePlatform(), new JsonFormatter())
+                : new MemoryStorage<Note>();
+            foreach (var key in new[] { "b", "a|2", "a", "a|1", "B" })
+                Assert.True(await store.Add(new Note { Key = key }));
+            Assert.False(await store.Add(new Note { Key = "a", Text = "again" }));
+            Func<IEnumerable<Note>, string[]> keys = notes => notes.Select(n => n.Key).ToArray();
+
+            Assert.Equal(new[] { "a|1", "a|2" }, keys(await store.Range("a|", StorageKey.Increment("a|"))));
+            Assert.Equal(new[] { "B", "a", "a|1" }, keys(await store.Range(null, "a|2")));
+            Assert.Equal(new[] { "a|2", "b" }, keys(await store.Range("a|2", "")));
+            Assert.Equal(new[] { "B", "a" }, keys(await store.Range("", null, 2)));
+            Assert.Null((await store.Get("a")).Text);
+            Assert.True(await store.Delete("a"));
+            Assert.False(await store.Delete("a"));
+            Assert.Null(await store.Get("a"));
+        }
+
+        public class Note : IKeyed
+        {
+            public string Key { get; set; }
+            public string Text { get; set; }
+            public string GetKey() => Key;
+        }
+
+        class RecordingTransport : ITransport
+        {
+            public readonly List<Request> Requests = new List<Request>();
+            public event Action Unauthorized { add { } remove { } }
+
+            public Task<Response> Send(Request request, CancellationToken cancellationToken = default(CancellationToken))
+            {
+                Requests.Add(request);
+                return Task.FromResult<Response>(null);
+            }
+
+            public Task<Response<IReadOnlyList<Response>>> Receive(CancellationToken cancellationToken = default(CancellationToken)) =>
+                throw new NotSupportedException();
+        }
+    }
+}
