@@ -18,6 +18,7 @@ using Android.Views;
 using Java.Lang;
 using Nine.Application;
 using Nine.Service;
+using Nine.Service.Http;
 using Nine.Service.Messaging;
 using Nine.Storage;
 using Nine.Transport;
@@ -99,7 +100,7 @@ namespace TalkToSomeone
 		{
 			StringTable.Culture = CultureInfo.CurrentUICulture;
 			var container = new StorageContainer(new ClientStorageProvider(transport: null));
-			var account = await Account.LoadOrCreate(Login, container, loginErrorHandler: LoginError);
+			var account = await Account.LoadOrCreate(Login, container, error: LoginError);
 			AppState.Instance = new AppState(account, this.ToSynchronizedView(), this, _ui, new MediaLibrary(() => BaseActivity.Current), _info);
 			this.StartActivityNoBackStack<MainActivity>();
 

@@ -14,10 +14,11 @@ using Android.Locations;
 using Nine.Application;
 using Nine.Service.Messaging;
 using Nine.Service;
-using Nine.Service.Contacts;
 
 namespace TalkToSomeone
 {
+	using static Android.Views.UIExtensions;
+
 	[Activity(
 		Label = "@string/appdisplayname", 
 		Icon = "@drawable/icon",
@@ -64,7 +65,7 @@ namespace TalkToSomeone
 			SetupEvents();
 
             _contactId = Intent.Extras.GetString("id");
-            _conversation = Dependencies.TryGet<MessageListViewModel>(_contactId);
+            _conversation = AppState.Instance.GetMessageList(_contactId);
 
 			SetupMessageList();
 

@@ -100,6 +100,9 @@ namespace TalkToSomeone {
 			// aapt resource value: 0x7f07000c
 			public const int common_signin_btn_text_light = 2131165196;
 			
+			// aapt resource value: 0x7f07000d
+			public const int light_blue = 2131165197;
+			
 			static Color() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -115,6 +118,12 @@ namespace TalkToSomeone {
 			
 			// aapt resource value: 0x7f020001
 			public const int back = 2130837505;
+			
+			// aapt resource value: 0x7f020042
+			public const int bubble_receive = 2130837570;
+			
+			// aapt resource value: 0x7f020043
+			public const int bubble_send = 2130837571;
 			
 			// aapt resource value: 0x7f020002
 			public const int camera = 2130837506;
@@ -257,11 +266,26 @@ namespace TalkToSomeone {
 			// aapt resource value: 0x7f020030
 			public const int ic_action_cancel = 2130837552;
 			
+			// aapt resource value: 0x7f020044
+			public const int ic_stat_ic_notification = 2130837572;
+			
 			// aapt resource value: 0x7f020031
 			public const int icon = 2130837553;
 			
+			// aapt resource value: 0x7f020045
+			public const int icon_256 = 2130837573;
+			
 			// aapt resource value: 0x7f020032
 			public const int icon_small = 2130837554;
+			
+			// aapt resource value: 0x7f020046
+			public const int input_bg = 2130837574;
+			
+			// aapt resource value: 0x7f020047
+			public const int input_bg3 = 2130837575;
+			
+			// aapt resource value: 0x7f020048
+			public const int input_bg_deleted = 2130837576;
 			
 			// aapt resource value: 0x7f020033
 			public const int language = 2130837555;
@@ -318,6 +342,9 @@ namespace TalkToSomeone {
 		
 		public class Id {
 			
+			// aapt resource value: 0x7f0a0032
+			public const int accept = 2131361842;
+			
 			// aapt resource value: 0x7f0a0030
 			public const int accept_button = 2131361840;
 			
@@ -333,11 +360,29 @@ namespace TalkToSomeone {
 			// aapt resource value: 0x7f0a0001
 			public const int adjust_width = 2131361793;
 			
+			// aapt resource value: 0x7f0a0033
+			public const int audio = 2131361843;
+			
+			// aapt resource value: 0x7f0a0034
+			public const int audio_play_icon = 2131361844;
+			
+			// aapt resource value: 0x7f0a0035
+			public const int audio_stop_icon = 2131361845;
+			
+			// aapt resource value: 0x7f0a0059
+			public const int audio_time = 2131361881;
+			
 			// aapt resource value: 0x7f0a0003
 			public const int background_image = 2131361795;
 			
 			// aapt resource value: 0x7f0a0026
 			public const int bottom_write_bar = 2131361830;
+			
+			// aapt resource value: 0x7f0a0036
+			public const int bubble = 2131361846;
+			
+			// aapt resource value: 0x7f0a0037
+			public const int button = 2131361847;
 			
 			// aapt resource value: 0x7f0a0031
 			public const int cancel_button = 2131361841;
@@ -354,20 +399,44 @@ namespace TalkToSomeone {
 			// aapt resource value: 0x7f0a0018
 			public const int ctitle = 2131361816;
 			
+			// aapt resource value: 0x7f0a0038
+			public const int divider = 2131361848;
+			
+			// aapt resource value: 0x7f0a0039
+			public const int download = 2131361849;
+			
+			// aapt resource value: 0x7f0a003a
+			public const int email = 2131361850;
+			
 			// aapt resource value: 0x7f0a0023
 			public const int empty_hint = 2131361827;
 			
 			// aapt resource value: 0x7f0a0017
 			public const int favoriteButton = 2131361815;
 			
+			// aapt resource value: 0x7f0a003b
+			public const int frame = 2131361851;
+			
 			// aapt resource value: 0x7f0a001f
 			public const int frameLayout2 = 2131361823;
+			
+			// aapt resource value: 0x7f0a003c
+			public const int holdToTalk = 2131361852;
+			
+			// aapt resource value: 0x7f0a003d
+			public const int ignore = 2131361853;
+			
+			// aapt resource value: 0x7f0a003e
+			public const int image = 2131361854;
 			
 			// aapt resource value: 0x7f0a001b
 			public const int imageView1 = 2131361819;
 			
 			// aapt resource value: 0x7f0a002d
 			public const int image_button = 2131361837;
+			
+			// aapt resource value: 0x7f0a003f
+			public const int input = 2131361855;
 			
 			// aapt resource value: 0x7f0a0028
 			public const int input_audio_box = 2131361832;
@@ -384,8 +453,35 @@ namespace TalkToSomeone {
 			// aapt resource value: 0x7f0a002c
 			public const int input_button = 2131361836;
 			
+			// aapt resource value: 0x7f0a0040
+			public const int keyboard = 2131361856;
+			
 			// aapt resource value: 0x7f0a002e
 			public const int linearLayout1 = 2131361838;
+			
+			// aapt resource value: 0x7f0a0041
+			public const int list = 2131361857;
+			
+			// aapt resource value: 0x7f0a0042
+			public const int loading = 2131361858;
+			
+			// aapt resource value: 0x7f0a0043
+			public const int loginAnonymous = 2131361859;
+			
+			// aapt resource value: 0x7f0a0044
+			public const int loginFacebook = 2131361860;
+			
+			// aapt resource value: 0x7f0a0045
+			public const int loginMicrosoft = 2131361861;
+			
+			// aapt resource value: 0x7f0a0046
+			public const int loginWeibo = 2131361862;
+			
+			// aapt resource value: 0x7f0a0047
+			public const int login_inputs = 2131361863;
+			
+			// aapt resource value: 0x7f0a0048
+			public const int login_privacy = 2131361864;
 			
 			// aapt resource value: 0x7f0a0007
 			public const int main_content = 2131361799;
@@ -450,14 +546,62 @@ namespace TalkToSomeone {
 			// aapt resource value: 0x7f0a002f
 			public const int notify_text = 2131361839;
 			
+			// aapt resource value: 0x7f0a0049
+			public const int photo = 2131361865;
+			
+			// aapt resource value: 0x7f0a004a
+			public const int placeholder = 2131361866;
+			
+			// aapt resource value: 0x7f0a004b
+			public const int placeholder_tip1 = 2131361867;
+			
+			// aapt resource value: 0x7f0a004c
+			public const int placeholder_tip2 = 2131361868;
+			
+			// aapt resource value: 0x7f0a004d
+			public const int progress = 2131361869;
+			
+			// aapt resource value: 0x7f0a004e
+			public const int record = 2131361870;
+			
 			// aapt resource value: 0x7f0a002b
 			public const int record_button = 2131361835;
+			
+			// aapt resource value: 0x7f0a004f
+			public const int recording = 2131361871;
+			
+			// aapt resource value: 0x7f0a0050
+			public const int recordingWatermark = 2131361872;
+			
+			// aapt resource value: 0x7f0a0051
+			public const int reload = 2131361873;
+			
+			// aapt resource value: 0x7f0a0052
+			public const int resend = 2131361874;
+			
+			// aapt resource value: 0x7f0a0053
+			public const int row = 2131361875;
 			
 			// aapt resource value: 0x7f0a0020
 			public const int start_button = 2131361824;
 			
 			// aapt resource value: 0x7f0a0022
 			public const int stop_button = 2131361826;
+			
+			// aapt resource value: 0x7f0a0054
+			public const int text = 2131361876;
+			
+			// aapt resource value: 0x7f0a0055
+			public const int texteditor = 2131361877;
+			
+			// aapt resource value: 0x7f0a0056
+			public const int timeAgo = 2131361878;
+			
+			// aapt resource value: 0x7f0a0057
+			public const int translatedText = 2131361879;
+			
+			// aapt resource value: 0x7f0a0058
+			public const int username = 2131361880;
 			
 			// aapt resource value: 0x7f0a001a
 			public const int view_switcher = 2131361818;
@@ -491,6 +635,21 @@ namespace TalkToSomeone {
 		
 		public class Layout {
 			
+			// aapt resource value: 0x7f030009
+			public const int FeedbackActivity = 2130903049;
+			
+			// aapt resource value: 0x7f03000a
+			public const int LoginActivity = 2130903050;
+			
+			// aapt resource value: 0x7f03000b
+			public const int MessageActionBarLayout = 2130903051;
+			
+			// aapt resource value: 0x7f03000c
+			public const int MessageLayout = 2130903052;
+			
+			// aapt resource value: 0x7f03000d
+			public const int SplashScreen = 2130903053;
+			
 			// aapt resource value: 0x7f030000
 			public const int @base = 2130903040;
 			
@@ -511,6 +670,9 @@ namespace TalkToSomeone {
 			
 			// aapt resource value: 0x7f030006
 			public const int message = 2130903046;
+			
+			// aapt resource value: 0x7f03000e
+			public const int message_item_layout = 2130903054;
 			
 			// aapt resource value: 0x7f030007
 			public const int notifyfriend = 2130903047;

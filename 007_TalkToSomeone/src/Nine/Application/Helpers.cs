@@ -8,7 +8,6 @@
 using System;
 using System.Text;
 using System.Threading.Tasks;
-using TalkToSomeone.Client;
 using Android.Content;
 using Android.OS;
 using Android.Provider;
