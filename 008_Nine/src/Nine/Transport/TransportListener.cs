@@ -130,10 +130,10 @@ namespace Nine.Transport
                     return;
                 }
 
-                // Responses received more than 10 s after creation are buffered so that listeners
-                // added later can pick them up. Responses in the first 10 s are not kept. Only the
-                // replay in On removes entries.
-                if (DateTime.UtcNow - _createdTime > TimeSpan.FromSeconds(10))
+                // Responses received in the first 10 s after creation are buffered so that
+                // listeners added later, while the app is still starting, can pick them up. Later
+                // responses are not kept. Only the replay in On removes entries.
+                if (DateTime.UtcNow - _createdTime < TimeSpan.FromSeconds(10))
                 {
                     lock (_sync)
                     {
