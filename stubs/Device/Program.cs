@@ -31,7 +31,7 @@ static class Device
     static readonly Dictionary<int, string> s_names = typeof(TalkToSomeone.Resource.Id)
         .GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral)
         .GroupBy(f => (int)f.GetRawConstantValue()).ToDictionary(g => g.Key, g => g.First().Name);
-    static int s_toasts;
+    static int s_toasts, s_crashes;
 
     static void Main(string[] args)
     {
@@ -140,6 +140,9 @@ static class Device
                 Console.WriteLine($"  notification {n.Key}: {n.Value.ContentTitle} - {n.Value.ContentText}");
             foreach (var request in Host.ExternalRequests)
                 Console.WriteLine("  open request: " + request.Intent.Action + " " + request.Intent.Data);
+            foreach (var crash in Host.Crashes.Skip(s_crashes))
+                Console.WriteLine("  crash: " + crash.Message);
+            s_crashes = Host.Crashes.Count;
             if (activity is Xamarin.Auth.WebAuthenticatorActivity web)
                 Console.WriteLine("  sign-in page: " + web.Url);
         });

@@ -146,9 +146,12 @@ namespace Nine.Transport
 
                 foreach (var rs in response.Data)
                 {
-                    // The handlers are iterated without the lock, so subscribing or unsubscribing
-                    // during delivery can throw here. That lands in the catch below.
-                    foreach (var handler in _listeners)
+                    // A copy of the handlers is iterated, so subscribing or unsubscribing during
+                    // delivery does not break off the batch.
+                    Func<Response, bool>[] handlers;
+                    lock (_sync)
+                        handlers = _listeners.ToArray();
+                    foreach (var handler in handlers)
                         handler(rs);
                 }
 
