@@ -168,6 +168,12 @@ namespace Server
                         return;
                     }
 
+                case ("GET", "pushchannel"):
+                case ("GET", "feedback"):
+                    // Read back what the caller left (for checks; the client never asks).
+                    await Json(ctx, type == "feedback" ? new JArray(_state.Feedback(user)) : _state.PushChannel(user));
+                    return;
+
                 case ("GET", "notificationfrom"):
                     {
                         var from = DateTime.MinValue;

@@ -294,6 +294,18 @@ namespace Server
                 _pushChannels[userId] = channel;
         }
 
+        public JObject PushChannel(string userId)
+        {
+            lock (_gate)
+                return _pushChannels.TryGetValue(userId, out var channel) ? (JObject)channel.DeepClone() : null;
+        }
+
+        public JObject[] Feedback(string userId)
+        {
+            lock (_gate)
+                return _feedback.Where(f => (string)f["UserId"] == userId).Select(f => (JObject)f.DeepClone()).ToArray();
+        }
+
         public void AddFeedback(JObject feedback)
         {
             lock (_gate)

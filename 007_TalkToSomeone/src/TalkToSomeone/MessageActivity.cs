@@ -24,7 +24,7 @@ namespace TalkToSomeone
 		Icon = "@drawable/icon",
 		ScreenOrientation = ScreenOrientation.Portrait
 	)]
-	public class MessageActivity : BaseActivity
+	public class MessageActivity : BaseActivity, IView
 	{
         string _contactId;
 		bool _isViewingHistory;
@@ -32,6 +32,15 @@ namespace TalkToSomeone
 		MessageListViewModel _conversation;
 		ListView _messageList;
 		ObservableCollectionAdapter<MessageViewModel> _messageAdapter;
+		Action _bind;
+
+		// The 008 view models report changes through IView, not PropertyChanged: bind again and
+		// show the rows again (a download or a send has moved on).
+		public void UpdateView(ViewChange change)
+		{
+			_bind?.Invoke();
+			_messageAdapter?.Refresh();
+		}
         
 		public string ContactId
 		{
@@ -73,7 +82,7 @@ namespace TalkToSomeone
                 Profile,
                 _conversation,
                 _conversation.Contact,
-                () =>
+                _bind = () =>
                 {
                     Title = _conversation.ActionStatus ?? _conversation.Name;
 
