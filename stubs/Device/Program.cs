@@ -7,7 +7,8 @@
 //   show                 print the screen again
 //   click ID             tap a view             hold ID MS       press a view for MS milliseconds
 //   type ID TEXT         set a text field       enter ID         press Enter in a text field
-//   row ID N             tap row N of a list    longrow ID N     long-press row N of a list
+//   row ID N [VIEW]      tap row N of a list, or the view VIEW in it
+//   longrow ID N [VIEW]  long-press it
 //   back                 the back button        menu             open the options menu
 //   item N               choose menu item N     dialog yes|no    answer the dialog on top
 //   input TEXT           type into the dialog   pick FILE        answer the open request with a file
@@ -80,8 +81,8 @@ static class Device
                 break;
             case "type": Host.Invoke(() => ((TextView)View(a[0])).Text = a.Length > 1 ? a[1] : ""); break;
             case "enter": Host.Invoke(() => ((TextView)View(a[0])).DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Enter))); break;
-            case "row": Host.Invoke(() => Row(a[0], int.Parse(a[1])).PerformClick()); break;
-            case "longrow": Host.Invoke(() => Row(a[0], int.Parse(a[1])).PerformLongClick()); break;
+            case "row": Host.Invoke(() => Row(a[0], a[1]).PerformClick()); break;
+            case "longrow": Host.Invoke(() => Row(a[0], a[1]).PerformLongClick()); break;
             case "back": Host.PressBack(); break;
             case "menu": Host.Invoke(() => Host.CurrentActivity.OpenOptionsMenu()); break;
             case "item": Host.Invoke(() => Host.Menu.PerformIdentifierAction(Host.Menu.GetItem(int.Parse(a[0])).ItemId, 0)); break;
@@ -114,7 +115,12 @@ static class Device
             ?? throw new ArgumentException("No view " + name + " on this screen");
     }
 
-    static View Row(string list, int n) => ((ViewGroup)View(list)).GetChildAt(n) ?? throw new ArgumentException("No row " + n);
+    static View Row(string list, string rowAndView)
+    {
+        var parts = rowAndView.Split(' ');
+        var row = ((ViewGroup)View(list)).GetChildAt(int.Parse(parts[0])) ?? throw new ArgumentException("No row " + parts[0]);
+        return parts.Length < 2 ? row : row.FindViewById(s_names.FirstOrDefault(p => p.Value == parts[1]).Key) ?? throw new ArgumentException("No view " + parts[1] + " in the row");
+    }
 
     static void Show()
     {

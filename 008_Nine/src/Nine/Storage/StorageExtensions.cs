@@ -99,12 +99,15 @@ namespace Nine.Storage
 
         public static IDisposable On<T>(this IStorage storage, string key, Action<Delta<T>> action, bool raiseFirstEvent = false) where T : class, IKeyed, new()
         {
-            var subscription = (storage as ISyncSource)?.On(key, action);
+            // The first event is dropped once a change has come, so a late one cannot put back an
+            // older value.
+            var changed = false;
+            var subscription = (storage as ISyncSource)?.On<T>(key, delta => { changed = true; action(delta); });
             if (raiseFirstEvent)
             {
                 storage.Get<T>(key).ContinueWith(t =>
                 {
-                    if (t.Status == TaskStatus.RanToCompletion && t.Result != null)
+                    if (!changed && t.Status == TaskStatus.RanToCompletion && t.Result != null)
                         action(new Delta<T> { Action = DeltaAction.Put, Key = key, Value = t.Result });
                 });
             }
