@@ -27,7 +27,7 @@ namespace TalkToSomeone.Tests
             var friend = await ui.Run(() => list.Contacts.Last());
             await ui.Run(() => friend.SetFavorite()); // on the UI thread, as in the app
             await state.Storage.Patch<Contact>(StorageKey.Get(state.UserId, "fan"), c => c.LikesMe = true);
-            await Until(() => list.Contacts.Contains(friend) && friend.Data.IsFavorite, ui);
+            await Until(() => list.Contacts.First() == friend && friend.Data.IsFavorite, ui); // kept, and first: its Time moved on
 
             host.ConfirmAnswer = false;
             await state.ContactList.DeleteStrangers();

@@ -113,8 +113,6 @@ namespace Nine.Storage
                     return;
                 var old = _items[index];
                 var item = _factory(delta.Value, old);
-                if (ReferenceEquals(item, old))
-                    return;
                 _items[index] = item;
                 CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, item, old, index));
             }
