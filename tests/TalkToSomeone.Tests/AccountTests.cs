@@ -11,6 +11,7 @@ using Nine.Service;
 using Nine.Storage;
 using Nine.Transport;
 using Xunit;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -30,7 +31,7 @@ namespace TalkToSomeone.Tests
 
         public AccountTests(ServerFixture server) => _server = server;
 
-        TransportTests.Handler ToServer() => new TransportTests.Handler { Port = new Uri(_server.Url).Port };
+        Wire ToServer() => new Wire { Port = new Uri(_server.Url).Port };
 
         static IStorage NewStorage() => new StorageContainer(new ClientStorageProvider(transport: null));
 
@@ -43,8 +44,8 @@ namespace TalkToSomeone.Tests
             var userId = await Account.Login(new HttpTransport(_server.Url, account.Token.ToString(), handler), new FakeHost { PushChannel = "ch1" });
 
             Assert.Equal(account.UserId, userId);
-            Assert.Contains(handler.Requests, r => r.StartsWith("POST /api/login ") && r.Contains("\"DeviceName\":\"Test\"") && r.Contains("\"OperatingSystem\":\"Android\""));
-            await TransportTests.Until(() => handler.Requests.Any(r => r.StartsWith("PUT /api/pushchannel ") && r.Contains("\"Url\":\"ch1\"") && r.Contains("\"Platform\":\"Android\"")));
+            Assert.Contains(handler.Calls, r => r.StartsWith("POST login ") && r.Contains("\"DeviceName\":\"Test\"") && r.Contains("\"OperatingSystem\":\"Android\""));
+            await Until(() => handler.Calls.Any(r => r.StartsWith("PUT pushchannel ") && r.Contains("\"Url\":\"ch1\"") && r.Contains("\"Platform\":\"Android\"")));
         }
 
         [Fact]
@@ -66,11 +67,11 @@ namespace TalkToSomeone.Tests
         [Fact]
         public async Task LogoutSendsTheDeleteButWaitsAtMostHalfASecond()
         {
-            var handler = new TransportTests.Handler { Hang = true };
+            var handler = new Wire { Hold = "" };
             var watch = Stopwatch.StartNew();
             await Account.Logout(new HttpTransport("http://127.0.0.1:9/api/", "Guest abc", handler));
             Assert.InRange(watch.ElapsedMilliseconds, 400, 3000);
-            Assert.Contains(handler.Requests, r => r.StartsWith("DELETE /api/login "));
+            Assert.Contains(handler.Calls, r => r.StartsWith("DELETE login "));
         }
 
         [Theory]
@@ -129,29 +130,29 @@ namespace TalkToSomeone.Tests
         {
             var account = await Account.Guest(_server.Url);
             var handler = ToServer();
-            await TransportTests.WithAppState(account, new ClientOptions(_server.Url, handler), async (state, host, ui) =>
+            using var ui = new UiThread();
+            using var state = await new FakeHost().Start(ui, account, new ClientOptions(_server.Url, handler));
+            var invalidated = new TaskCompletionSource<bool>();
+            await ui.Run(() =>
             {
-                var invalidated = new TaskCompletionSource<bool>();
-                await ui.Run(() =>
-                {
-                    AppState.OnInvalidate(() => invalidated.TrySetResult(SynchronizationContext.Current == ui));
-                    return AppState.Instance = state;
-                });
-                try
-                {
-                    await account.Save(state.Storage);
-                    handler.Status = HttpStatusCode.Unauthorized;
-                    await state.Transport.Send(new DefaultRequest<Login>(new Login()));
-
-                    Assert.Same(invalidated.Task, await Task.WhenAny(invalidated.Task, Task.Delay(10000)));
-                    Assert.True(invalidated.Task.Result, "OnInvalidate ran off the UI thread");
-                    Assert.Null(await Account.Load(state.Storage));
-                }
-                finally
-                {
-                    AppState.Instance = null;
-                }
+                AppState.OnInvalidate(() => invalidated.TrySetResult(SynchronizationContext.Current == ui));
+                return AppState.Instance = state;
             });
+            try
+            {
+                await account.Save(state.Storage);
+                handler.Status = HttpStatusCode.Unauthorized;
+                handler.Fail = "";
+                await state.Transport.Send(new DefaultRequest<Login>(new Login()));
+
+                Assert.Same(invalidated.Task, await Task.WhenAny(invalidated.Task, Task.Delay(10000)));
+                Assert.True(invalidated.Task.Result, "OnInvalidate ran off the UI thread");
+                Assert.Null(await Account.Load(state.Storage));
+            }
+            finally
+            {
+                AppState.Instance = null;
+            }
         }
 
         [Fact]

@@ -13,12 +13,11 @@ namespace TalkToSomeone.Tests
         {
             using (var ui = new UiThread())
             {
-                var host = new FakeHost();
                 var account = new Account("user1", AuthenticationToken.Basic("user1", "secret", "Guest"));
                 var options = new ClientOptions("http://127.0.0.1:9/api/") { UseMemoryStorage = true };
                 var config = new Nine.Service.Messaging.MessagingConfig();
 
-                var state = await ui.Run(() => new AppState(account, host, host, host, host, host, options, config));
+                var state = await new FakeHost().Start(ui, account, options, config);
                 try
                 {
                     Assert.Equal("user1", state.Profile.Data.UserId);

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Nine.Storage;
 using Xunit;
 using static TalkToSomeone.Tests.MatchTests;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -18,11 +19,16 @@ namespace TalkToSomeone.Tests
         {
             using var ui = new UiThread();
             var host = new FakeHost();
-            using var state = await Open(ui, _url, host);
+            var wire = new Wire();
+            using var state = await Open(ui, _url, host, recorder: wire);
             foreach (var id in new[] { "friend", "fan", "stranger" })
                 await state.Profile.AddFriend(id, id);
             var list = await ui.Run(() => state.ContactList);
             await Until(() => list.Contacts.Select(c => c.Data.ContactId).SequenceEqual(new[] { "stranger", "fan", "friend" }), ui);
+            // The list's first sync with the server lands before the changes below: SyncedStorage
+            // lets a late remote answer overwrite a newer local write.
+            await Until(() => wire.Count("GET findbykey") > 0);
+            await Task.Delay(500);
 
             var friend = await ui.Run(() => list.Contacts.Last());
             await ui.Run(() => friend.SetFavorite()); // on the UI thread, as in the app

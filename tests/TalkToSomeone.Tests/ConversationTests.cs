@@ -1,18 +1,15 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Nine.Service;
 using Nine.Service.Messaging;
 using Nine.Storage;
 using Xunit;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -21,32 +18,6 @@ namespace TalkToSomeone.Tests
     /// </summary>
     public abstract class ConversationTestBase : IClassFixture<ServerFixture>, IDisposable
     {
-        /// <summary>
-        /// Logs each call as "METHOD path"; answers 500 to calls starting with Fail, holds those
-        /// starting with Hold until Release.
-        /// </summary>
-        public sealed class Wire : DelegatingHandler
-        {
-            public readonly ConcurrentQueue<string> Calls = new ConcurrentQueue<string>();
-            public volatile string Fail, Hold;
-            public readonly TaskCompletionSource Release = new TaskCompletionSource();
-
-            public Wire() : base(new SocketsHttpHandler()) { }
-
-            public int Count(string call) => Calls.Count(c => c.StartsWith(call));
-
-            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
-            {
-                var call = request.Method + " " + request.RequestUri.AbsolutePath.Substring("/api/".Length);
-                Calls.Enqueue(call);
-                if (Hold != null && call.StartsWith(Hold))
-                    await Release.Task;
-                if (Fail != null && call.StartsWith(Fail))
-                    return new HttpResponseMessage(HttpStatusCode.InternalServerError);
-                return await base.SendAsync(request, cancellationToken);
-            }
-        }
-
         public sealed class Peer : IDisposable
         {
             public readonly UiThread Ui = new UiThread();
@@ -59,7 +30,7 @@ namespace TalkToSomeone.Tests
             public Task<MessageListViewModel> Conversation(string id) => Ui.Run(() => State.GetMessageList(id));
             public Task<Contact> ContactOf(string id) => State.Storage.Get<Contact>(StorageKey.Get(Id, id));
             public async Task<Message[]> Stored(string id) => (await State.Storage.List<Message>(Id, id)).ToArray();
-            public Task Until(Func<bool> condition, string what) => ConversationTestBase.Until(() => Ui.Run(condition), what);
+            public Task Until(Func<bool> condition, string what) => Wait.Until(condition, Ui, what);
 
             public void Dispose() { State?.Dispose(); Ui.Dispose(); }
         }
@@ -73,10 +44,7 @@ namespace TalkToSomeone.Tests
         {
             var p = new Peer();
             _peers.Add(p);
-            var account = await Account.Guest(_server.Url);
-            var options = new ClientOptions(_server.Url, p.Net) { UseMemoryStorage = true };
-            var h = p.Host;
-            p.State = await p.Ui.Run(() => new AppState(account, h, h, h, h, h, options, config));
+            p.State = await p.Host.Start(p.Ui, await Account.Guest(_server.Url), new ClientOptions(_server.Url, p.Net) { UseMemoryStorage = true }, config);
             return p;
         }
 
@@ -86,13 +54,6 @@ namespace TalkToSomeone.Tests
             await a.Befriend(b.Id);
             await b.Befriend(a.Id);
             return (a, b);
-        }
-
-        // Waits up to 10 s for the condition.
-        public static async Task Until(Func<Task<bool>> condition, string what)
-        {
-            for (var end = DateTime.UtcNow.AddSeconds(10); !await condition(); await Task.Delay(50))
-                Assert.True(DateTime.UtcNow < end, "timed out waiting until " + what);
         }
 
         public void Dispose() => _peers.ForEach(p => p.Dispose());

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Nine.Service;
 using Xunit;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -41,14 +42,14 @@ namespace TalkToSomeone.Tests
         [Fact]
         public async Task TryWithAMessageToastsItThroughTheAppViewModel()
         {
-            await TransportTests.WithAppState(await Account.Guest(_server.Url), new ClientOptions(_server.Url), async (state, host, ui) =>
-            {
-                await ExceptionHandler.Try("fine", () => Task.CompletedTask);
-                await ExceptionHandler.Try(StringTable.OperationFailed, () => throw new InvalidOperationException("fourth"));
+            using var ui = new UiThread();
+            var host = new FakeHost();
+            using var state = await host.Start(ui, await Account.Guest(_server.Url), new ClientOptions(_server.Url));
+            await ExceptionHandler.Try("fine", () => Task.CompletedTask);
+            await ExceptionHandler.Try(StringTable.OperationFailed, () => throw new InvalidOperationException("fourth"));
 
-                Assert.Equal(new[] { StringTable.OperationFailed }, host.Toasts);
-                Assert.True(Reported("fourth"));
-            });
+            Assert.Equal(new[] { StringTable.OperationFailed }, host.Toasts);
+            Assert.True(Reported("fourth"));
         }
 
         [Fact]
@@ -57,7 +58,7 @@ namespace TalkToSomeone.Tests
             var marker = Guid.NewGuid().ToString("N");
             FaultUnobserved(marker);
 
-            await TransportTests.Until(() =>
+            await Until(() =>
             {
                 GC.Collect();
                 GC.WaitForPendingFinalizers();

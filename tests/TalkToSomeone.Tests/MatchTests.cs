@@ -1,14 +1,11 @@
 using System;
-using System.Collections.Concurrent;
 using System.Linq;
-using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
-using Newtonsoft.Json.Linq;
 using Nine.Service;
 using Nine.Service.Messaging;
 using Nine.Storage;
 using Xunit;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -19,44 +16,17 @@ namespace TalkToSomeone.Tests
         public MatchTests(ServerFixture server) => _url = server.Url;
 
         /// <summary>A guest's AppState made on the UI thread, returned once its listeners poll.</summary>
-        internal static async Task<AppState> Open(UiThread ui, string url, FakeHost host, MessagingConfig config = null, Recorder recorder = null, Account account = null)
+        internal static async Task<AppState> Open(UiThread ui, string url, FakeHost host, MessagingConfig config = null, Wire recorder = null, Account account = null)
         {
-            recorder = recorder ?? new Recorder();
-            account = account ?? await Account.Guest(url);
-            var state = await ui.Run(() => new AppState(account, host, host, host, host, host, new ClientOptions(url, recorder) { UseMemoryStorage = true }, config));
-            await Until(() => recorder.Sent.Any(s => s.StartsWith("GET notificationfrom")));
+            recorder = recorder ?? new Wire();
+            var state = await host.Start(ui, account ?? await Account.Guest(url), new ClientOptions(url, recorder) { UseMemoryStorage = true }, config);
+            await Until(() => recorder.Count("GET notificationfrom") > 0);
             await ui.Run(() => 0);
             return state;
         }
 
-        internal static async Task Until(Func<bool> condition, UiThread ui = null)
-        {
-            for (var i = 0; i < 500 && !(ui == null ? condition() : await ui.Run(condition)); i++)
-                await Task.Delay(20);
-            Assert.True(ui == null ? condition() : await ui.Run(condition));
-        }
-
         internal static Task<Contact> StoredContact(AppState state, string contactId) =>
             state.Storage.Get<Contact>(StorageKey.Get(state.UserId, contactId));
-
-        /// <summary>Records each request a client sends as "METHOD type body".</summary>
-        internal sealed class Recorder : DelegatingHandler
-        {
-            public readonly ConcurrentQueue<string> Sent = new ConcurrentQueue<string>();
-
-            public Recorder() : base(new HttpClientHandler()) { }
-
-            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
-            {
-                var body = request.Content == null ? "" : await request.Content.ReadAsStringAsync();
-                Sent.Enqueue(request.Method + " " + request.RequestUri.Segments.Last() + " " + body);
-                return await base.SendAsync(request, cancellationToken);
-            }
-
-            public string[] Matches => Sent.Where(s => s.Contains(" match ")).ToArray();
-
-            public JObject LastMatch => JObject.Parse(Matches.Last(s => s.StartsWith("PUT ")).Substring(10));
-        }
 
         [Fact]
         public async Task TwoUsersMatchAndEachGetsAStrangerContact()
@@ -91,7 +61,7 @@ namespace TalkToSomeone.Tests
             string room, string from, string to)
         {
             using var ui = new UiThread();
-            var recorder = new Recorder();
+            var recorder = new Wire();
             var config = new MessagingConfig();
             using var state = await Open(ui, _url, new FakeHost(), config, recorder);
             await state.Storage.Patch<Profile>(state.UserId, p => { p.Locale = locale; p.Language = language; p.AgeGroup = age; p.PairingMode = mode; });
@@ -111,7 +81,7 @@ namespace TalkToSomeone.Tests
         public async Task ChangingAPairingInputWhileMatchingRestartsTheRequest()
         {
             using var ui = new UiThread();
-            var recorder = new Recorder();
+            var recorder = new Wire();
             using var state = await Open(ui, _url, new FakeHost(), null, recorder);
             var started = ui.Run(() => state.Match.Start());
             await Until(() => recorder.Matches.Length == 1);

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Nine.Service.Messaging;
 using Nine.Transport;
 using Xunit;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {

@@ -8,6 +8,7 @@ using Nine.Service;
 using Nine.Service.Messaging;
 using Xunit;
 using static TalkToSomeone.Tests.MatchTests;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -104,12 +105,12 @@ namespace TalkToSomeone.Tests
         {
             using var ui = new UiThread();
             var host = new FakeHost();
-            var recorder = new Recorder();
+            var recorder = new Wire();
             using var state = await Open(ui, _url, host, null, recorder);
             await state.Profile.SendFeedback(" ");
             await state.Profile.SendFeedback("Nice app", "a@b.c");
             Assert.Equal(1, host.Toasts.Count(t => t == StringTable.ThanksForFeedback));
-            Assert.Contains("\"Nice app\"", recorder.Sent.Single(s => s.StartsWith("PUT feedback")));
+            Assert.Contains("\"Nice app\"", recorder.Calls.Single(s => s.StartsWith("PUT feedback")));
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Nine.Storage;
 using Nine.Transport;
 using SQLite.Net.Interop;
 using Xunit;
+using static TalkToSomeone.Tests.Wait;
 
 namespace TalkToSomeone.Tests
 {
@@ -68,11 +69,7 @@ namespace TalkToSomeone.Tests
             _files = files;
         }
 
-        static Task<AppState> Start(UiThread ui, Account account, string url)
-        {
-            var host = new FakeHost();
-            return ui.Run(() => new AppState(account, host, host, host, host, host, new ClientOptions(url)));
-        }
+        static Task<AppState> Start(UiThread ui, Account account, string url) => new FakeHost().Start(ui, account, new ClientOptions(url));
 
         [Fact]
         public async Task WhatOneAppStateStoresTheNextReadsFromTheSameFiles()
@@ -149,14 +146,8 @@ namespace TalkToSomeone.Tests
             // Connect is not synced on write, so the server never hears of this one.
             await storage.Put(new Connect { UserId = account.UserId, Provider = "Weibo" });
 
-            var deadline = DateTime.UtcNow.AddSeconds(10);
-            string[] providers;
-            do
-            {
-                await Task.Delay(50);
-                providers = (await storage.List<Connect>(account.UserId)).Select(c => c.Provider).ToArray();
-            } while (!providers.SequenceEqual(new[] { "Facebook" }) && DateTime.UtcNow < deadline);
-            Assert.Equal(new[] { "Facebook" }, providers);
+            await Until(async () => (await storage.List<Connect>(account.UserId)).Select(c => c.Provider).SequenceEqual(new[] { "Facebook" }),
+                "only the server's connect is listed");
         }
 
         [Theory]

@@ -6,6 +6,8 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Nine.Application;
+using Nine.Service;
+using Nine.Service.Messaging;
 
 namespace TalkToSomeone.Tests
 {
@@ -26,6 +28,10 @@ namespace TalkToSomeone.Tests
         public Stream RecordedAudio;
         public string PushChannel;
         public int Updates;
+
+        /// <summary>An AppState made on the UI thread, as the launcher makes it, with this host in every part.</summary>
+        public Task<AppState> Start(UiThread ui, Account account, ClientOptions options, MessagingConfig config = null) =>
+            ui.Run(() => new AppState(account, this, this, this, this, this, options, config));
 
         public void UpdateView(ViewChange change) => Interlocked.Increment(ref Updates);
 
