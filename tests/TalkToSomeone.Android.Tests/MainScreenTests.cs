@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using Android.App;
@@ -88,7 +89,7 @@ namespace TalkToSomeone.DeviceTests
         public void PushTokenReachesTheServerAndAPushShowsANotice()
         {
             _device.FreshUser();
-            Until(() => (string)_device.Kept("pushchannel")?["Url"] == InstanceIdToken());
+            Until(() => (string)(_device.Kept("pushchannel") as JObject)?["Url"] == InstanceIdToken());
 
             var data = new Bundle();
             data.PutString("title", "Hey");

@@ -207,6 +207,48 @@ namespace TalkToSomeone.Tests
             Assert.Null(await store.Get("a"));
         }
 
+        [Fact]
+        public async Task ARemoteRangeInFlightDoesNotDeleteANewerLocalWrite()
+        {
+            var local = new PausingStore();
+            var remote = new HeldRemote();
+            var synced = new SyncedStorage<Note>(local, remote);
+            await synced.Range("a", "b"); // its sync with the remote starts and waits for the answer
+            var add = synced.Add("a1", new Note { Key = "a1" }); // stored locally, held before the remote write
+            await Until(() => local.Paused, "the local write");
+            remote.Answer.SetResult(new Note[0]); // the answer predates the write
+            await Until(() => local.Ranges == 2, "the sync reads the local range");
+            await Task.Delay(100);
+            local.Gate.SetResult(0);
+            await add;
+            Assert.NotNull(await local.Get("a1"));
+        }
+
+        class PausingStore : IStorage<Note>
+        {
+            readonly MemoryStorage<Note> _inner = new MemoryStorage<Note>();
+            public readonly TaskCompletionSource<int> Gate = new TaskCompletionSource<int>();
+            public volatile bool Paused;
+            public int Ranges;
+
+            public Task<Note> Get(string key) => _inner.Get(key);
+            public Task<IEnumerable<Note>> Range(string minKey, string maxKey, int? count = null) { Interlocked.Increment(ref Ranges); return _inner.Range(minKey, maxKey, count); }
+            public async Task<bool> Add(string key, Note value) { var added = await _inner.Add(key, value); Paused = true; await Gate.Task; return added; }
+            public Task Put(string key, Note value) => _inner.Put(key, value);
+            public Task<bool> Delete(string key) => _inner.Delete(key);
+        }
+
+        class HeldRemote : IStorage<Note>
+        {
+            public readonly TaskCompletionSource<IEnumerable<Note>> Answer = new TaskCompletionSource<IEnumerable<Note>>();
+
+            public Task<Note> Get(string key) => Task.FromResult<Note>(null);
+            public Task<IEnumerable<Note>> Range(string minKey, string maxKey, int? count = null) => Answer.Task;
+            public Task<bool> Add(string key, Note value) => Task.FromResult(true);
+            public Task Put(string key, Note value) => Task.CompletedTask;
+            public Task<bool> Delete(string key) => Task.FromResult(true);
+        }
+
         public class Note : IKeyed
         {
             public string Key { get; set; }

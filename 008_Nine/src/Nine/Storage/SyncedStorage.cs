@@ -358,6 +358,7 @@ namespace Nine.Storage
 
 		public async Task<bool> Add(string key, T value)
 		{
+			StampLocalWrite(key);
 			var result = await _local.Add(key, value).ConfigureAwait(false);
 			if (SyncOnWrite)
 			{
@@ -372,6 +373,7 @@ namespace Nine.Storage
 			// sent to the remote.
 			bool checkDelta = UnsyncedProperties?.Any() == true;
 			var existing = checkDelta ? await _local.Get(value.GetKey()).ConfigureAwait(false) : default(T);
+			StampLocalWrite(key);
 			await _local.Put(key, value).ConfigureAwait(false);
 			if (SyncOnWrite)
 			{
@@ -400,12 +402,29 @@ namespace Nine.Storage
 
 		public async Task<bool> Delete(string key)
 		{
+			StampLocalWrite(key);
 			var result = await _local.Delete(key).ConfigureAwait(false);
 			if (SyncOnWrite)
 			{
 				await Write(key, () => _remote.Delete(key)).ConfigureAwait(false);
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// A write that goes to the remote is stamped before it reaches the local store, so a
+		/// remote read in flight can no longer put back or delete what it replaces.
+		/// </summary>
+		private void StampLocalWrite(string key)
+		{
+			if (!SyncOnWrite)
+			{
+				return;
+			}
+			lock (_updatedRanges)
+			{
+				_updatedKeys[key] = ++_nextStamp;
+			}
 		}
 
 		private async Task Write(string key, Func<Task> func)
