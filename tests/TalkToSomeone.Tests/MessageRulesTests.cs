@@ -97,6 +97,9 @@ namespace TalkToSomeone.Tests
 
             pushes.Push(From(peer, peer, a.Id, 1));
             pushes.Push(From(peer, peer, a.Id, 1));
+            // The next messages come once the first is in, as on the wire: the last-message updates
+            // of messages arriving together may land in either order.
+            await Until(async () => (await a.ContactOf(peer)).LastMessage == "1", "the first message is in");
             pushes.Push(From("stranger", "stranger", a.Id, 2));
             pushes.Push(From(peer, peer, a.Id, 3));
 

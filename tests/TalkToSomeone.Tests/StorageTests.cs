@@ -97,12 +97,12 @@ namespace TalkToSomeone.Tests
             var account = await Account.Guest(_server.Url);
             using (var ui = new UiThread())
             {
-                // Memory storage: each AppState is a fresh install.
-                var first = await Start(ui, account, _server.Url);
+                // Memory storage: each AppState is a fresh install, used once its first run is done.
+                var first = await MatchTests.Open(ui, _server.Url, new FakeHost(), account: account);
                 await ui.Run(() => first.Profile.ChangeMode(PairingMode.GuyToGirl));
                 first.Dispose();
 
-                var second = await Start(ui, account, _server.Url);
+                var second = await MatchTests.Open(ui, _server.Url, new FakeHost(), account: account);
                 second.Dispose();
                 Assert.Equal(PairingMode.GuyToGirl, second.Profile.Data.PairingMode);
             }
