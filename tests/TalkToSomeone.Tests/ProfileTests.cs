@@ -45,7 +45,7 @@ namespace TalkToSomeone.Tests
             await profile.ChangeLocale("ja");
             await profile.ChangeLanguage("zh-Hant"); // ...unless it was set on its own
             await profile.ChangeTheme(ThemeType.Dark);
-            Assert.Equal(new[] { "ko", "zh-Hant", "dark" }, view.Changes.Where(c => c != "en" && c != "light"));
+            Assert.Equal(new[] { "ko", "zh-Hant", "dark" }, view.Changes.Where(c => c != "en" && c != "light").Distinct()); // the applied language is a static that other tests' profiles share
 
             var stored = await state.Storage.Get<Profile>(state.UserId);
             Assert.Equal((PairingMode.GirlToGirl, true, AgeGroup.Between18And24, "zh-Hant", "ja", ThemeType.Dark),

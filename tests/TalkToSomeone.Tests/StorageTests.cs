@@ -224,6 +224,32 @@ namespace TalkToSomeone.Tests
             Assert.NotNull(await local.Get("a1"));
         }
 
+        [Fact]
+        public async Task PatchesOfOneKeyDoNotUndoEachOther()
+        {
+            var storage = new StorageContainer(new YieldingProvider());
+            var key = StorageKey.Get("u", "c");
+            await storage.Put(new Contact { UserId = "u", ContactId = "c" });
+            await Task.WhenAll(Enumerable.Range(0, 20).Select(_ => Task.Run(() => storage.Patch<Contact>(key, c => c.UnreadCount++))));
+            Assert.Equal(20, (await storage.Get<Contact>(key)).UnreadCount);
+        }
+
+        class YieldingProvider : StorageProvider
+        {
+            protected override Task<IStorage<T>> CreateAsync<T>() => Task.FromResult<IStorage<T>>(new YieldingStore<T>());
+        }
+
+        /// <summary>Memory storage whose writes let other work run first.</summary>
+        class YieldingStore<T> : IStorage<T>
+        {
+            readonly MemoryStorage<T> _inner = new MemoryStorage<T>();
+            public Task<T> Get(string key) => _inner.Get(key);
+            public Task<IEnumerable<T>> Range(string minKey, string maxKey, int? count = null) => _inner.Range(minKey, maxKey, count);
+            public Task<bool> Add(string key, T value) => _inner.Add(key, value);
+            public async Task Put(string key, T value) { await Task.Yield(); await _inner.Put(key, value); }
+            public Task<bool> Delete(string key) => _inner.Delete(key);
+        }
+
         class PausingStore : IStorage<Note>
         {
             readonly MemoryStorage<Note> _inner = new MemoryStorage<Note>();

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Nine.Storage.Syncing;
 
@@ -25,18 +27,29 @@ namespace Nine.Storage
 
         /// <summary>
         /// Changes the stored value when the predicate holds for it; false when there is none or
-        /// the predicate fails.
+        /// the predicate fails. Patches of one key run one at a time, so none undoes another.
         /// </summary>
         public static async Task<bool> Patch<T>(this IStorage storage, string key, Func<T, bool> predicate, Action<T> update) where T : class, IKeyed, new()
         {
-            var value = await storage.Get<T>(key).ConfigureAwait(false);
-            if (value == null || (predicate != null && !predicate(value)))
-                return false;
+            var gate = s_patching.GetOrAdd(typeof(T).FullName + StorageKey.Separator + key, _ => new SemaphoreSlim(1, 1));
+            await gate.WaitAsync().ConfigureAwait(false);
+            try
+            {
+                var value = await storage.Get<T>(key).ConfigureAwait(false);
+                if (value == null || (predicate != null && !predicate(value)))
+                    return false;
 
-            update(value);
-            await storage.Put(value).ConfigureAwait(false);
-            return true;
+                update(value);
+                await storage.Put(value).ConfigureAwait(false);
+                return true;
+            }
+            finally
+            {
+                gate.Release();
+            }
         }
+
+        static readonly ConcurrentDictionary<string, SemaphoreSlim> s_patching = new ConcurrentDictionary<string, SemaphoreSlim>();
 
         /// <summary>
         /// Every value whose key starts with the given parts.
