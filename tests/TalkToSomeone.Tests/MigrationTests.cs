@@ -9,6 +9,7 @@ using Nine.Storage;
 using Nine.Storage.Compatibility;
 using Xunit;
 
+using static TalkToSomeone.Tests.OldRecords;
 namespace TalkToSomeone.Tests
 {
     [Collection("Files")]
@@ -64,24 +65,6 @@ namespace TalkToSomeone.Tests
                 Assert.Equal(new[] { "u1", "u2" }, stored.Select(m => m.From));
                 Assert.All(stored, m => Assert.Equal(("u1", "u2"), (m.UserId, m.To)));
             }
-        }
-
-        public class Credential : IKeyed
-        {
-            public string UserId { get; set; }
-            public string Schema { get; set; }
-            public string Token { get; set; }
-            public string ProfileName { get; set; }
-            public string GetKey() => ProfileName ?? "Default";
-        }
-
-        public class MessageData : IKeyed
-        {
-            public string From { get; set; }
-            public string To { get; set; }
-            public string Id { get; set; }
-            public DateTime Time { get; set; }
-            public string GetKey() => StorageKey.Get(From, Time, Id);
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ using Nine.Storage.Compatibility;
 using TalkToSomeone.Tests;
 using Xunit;
 
+using static TalkToSomeone.Tests.OldRecords;
 namespace TalkToSomeone.DeviceTests
 {
     [CollectionDefinition("Device", DisableParallelization = true)]
@@ -179,25 +180,6 @@ namespace TalkToSomeone.DeviceTests
                     request.Headers.TryAddWithoutValidation("Authorization", auth);
                 return s_http.Send(request).EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
             }
-        }
-
-        public class Credential : IKeyed
-        {
-            public string UserId { get; set; }
-            public string Schema { get; set; }
-            public string Token { get; set; }
-            public string ProfileName { get; set; }
-            public string GetKey() => ProfileName ?? "Default";
-        }
-
-        public class MessageData : IKeyed
-        {
-            public string From { get; set; }
-            public string To { get; set; }
-            public string Id { get; set; }
-            public string Text { get; set; }
-            public DateTime Time { get; set; }
-            public string GetKey() => StorageKey.Get(From, Time, Id);
         }
     }
 }
