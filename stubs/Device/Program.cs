@@ -8,7 +8,8 @@
 //   click ID             tap a view             hold ID MS       press a view for MS milliseconds
 //   type ID TEXT         set a text field       enter ID         press Enter in a text field
 //   row ID N [VIEW]      tap row N of a list, or the view VIEW in it
-//   longrow ID N [VIEW]  long-press it
+//   longrow ID N [VIEW]  long-press it          scroll ID N      scroll list ID so that row N is at the top
+//   swipe ID left|right  fling view ID
 //   back                 the back button        menu             open the options menu
 //   item N               choose menu item N     dialog yes|no    answer the dialog on top
 //   input TEXT           type into the dialog   pick FILE        answer the open request with a file
@@ -75,10 +76,16 @@ static class Device
             case "show": break;
             case "click": Host.Invoke(() => View(a[0]).PerformClick()); break;
             case "hold":
-                Host.Invoke(() => View(a[0]).DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 0, 0, 0)));
+                Touch(a[0], MotionEventActions.Down, 0, 0);
                 Thread.Sleep(int.Parse(a[1]));
-                Host.Invoke(() => View(a[0]).DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, 0, 0, 0)));
+                Touch(a[0], MotionEventActions.Up, 0, 0);
                 break;
+            case "swipe":
+                var from = a[1] == "left" ? 400 : 0;
+                Touch(a[0], MotionEventActions.Down, 0, from);
+                Touch(a[0], MotionEventActions.Up, 100, 400 - from);
+                break;
+            case "scroll": Host.Invoke(() => ((ListView)View(a[0])).SetSelection(int.Parse(a[1]))); break;
             case "type": Host.Invoke(() => ((TextView)View(a[0])).Text = a.Length > 1 ? a[1] : ""); break;
             case "enter": Host.Invoke(() => ((TextView)View(a[0])).DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Enter))); break;
             case "row": Host.Invoke(() => Row(a[0], a[1]).PerformClick()); break;
@@ -107,11 +114,15 @@ static class Device
         }
     }
 
+    static void Touch(string view, MotionEventActions action, long time, float x) =>
+        Host.Invoke(() => View(view).DispatchTouchEvent(MotionEvent.Obtain(0, time, action, x, 0, 0)));
+
     static View View(string name)
     {
         var id = s_names.FirstOrDefault(p => p.Value == name).Key;
         return (Host.Dialogs.LastOrDefault() as AlertDialog)?.View?.FindViewById(id)
             ?? Host.CurrentActivity.FindViewById(id)
+            ?? Host.CurrentActivity.ActionBar.CustomView?.FindViewById(id)
             ?? throw new ArgumentException("No view " + name + " on this screen");
     }
 
@@ -127,7 +138,12 @@ static class Device
         Host.Invoke(() =>
         {
             var activity = Host.CurrentActivity;
-            Console.WriteLine("== " + activity?.GetType().Name);
+            Console.WriteLine("== " + activity?.GetType().Name + (string.IsNullOrEmpty(activity?.Title) ? "" : ": " + activity.Title));
+            if (activity?.ActionBar.CustomView != null)
+            {
+                Console.WriteLine("  action bar:");
+                Print(activity.ActionBar.CustomView, "    ");
+            }
             if (activity != null)
                 Print(activity.Window.DecorView, "  ");
             var menu = Host.Menu;
@@ -149,6 +165,8 @@ static class Device
             foreach (var crash in Host.Crashes.Skip(s_crashes))
                 Console.WriteLine("  crash: " + crash.Message);
             s_crashes = Host.Crashes.Count;
+            if (Host.Clipboard.Text != null)
+                Console.WriteLine("  clipboard: " + Host.Clipboard.Text);
             if (activity is Xamarin.Auth.WebAuthenticatorActivity web)
                 Console.WriteLine("  sign-in page: " + web.Url);
         });
@@ -160,7 +178,9 @@ static class Device
             return;
         string name;
         s_names.TryGetValue(view.Id, out name);
-        var text = (view as TextView)?.Text;
+        var image = view as ImageView;
+        var text = (view as TextView)?.Text ?? (image?.ImageUri != null ? Path.GetFileName(image.ImageUri.Path)
+            : image?.Bitmap != null ? $"{image.Bitmap.Width}x{image.Bitmap.Height}" : null);
         if (name != null || !string.IsNullOrEmpty(text))
         {
             Console.WriteLine($"{indent}{name ?? "-"} ({view.GetType().Name}){(string.IsNullOrEmpty(text) ? "" : ": " + text)}{(view.Enabled ? "" : " [disabled]")}");

@@ -39,6 +39,17 @@ namespace Android.Views
             _children.Clear();
         }
 
+        /// <summary>A touch goes to the shown children, the one on top first, then to the group itself.</summary>
+        public override bool DispatchTouchEvent(MotionEvent e)
+        {
+            for (var i = _children.Count - 1; i >= 0; i--)
+            {
+                if (_children[i].Visibility == ViewStates.Visible && _children[i].DispatchTouchEvent(e))
+                    return true;
+            }
+            return base.DispatchTouchEvent(e);
+        }
+
         internal override View FindViewTraversal(int id)
         {
             if (id == Id)
