@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Nine.Storage;
 using Xunit;
@@ -34,6 +35,15 @@ namespace TalkToSomeone.Tests
             await ui.Run(() => friend.SetFavorite()); // on the UI thread, as in the app
             await state.Storage.Patch<Contact>(StorageKey.Get(state.UserId, "fan"), c => c.LikesMe = true);
             await Until(() => list.Contacts.First() == friend && friend.Data.IsFavorite, ui); // kept, and first: its Time moved on
+
+            // Two changes written off the UI thread while it is busy: the list applies the last
+            // one, which its view model already holds, and keeps the view model.
+            var busy = ui.Run(() => { Thread.Sleep(300); return 0; });
+            foreach (var count in new[] { 1, 2 })
+                await state.Storage.Patch<Contact>(StorageKey.Get(state.UserId, "friend"), c => c.UnreadCount = count);
+            await busy;
+            Assert.Same(friend, await ui.Run(() => list.Contacts.First()));
+            Assert.Equal(2, friend.Data.UnreadCount);
 
             host.ConfirmAnswer = false;
             await state.ContactList.DeleteStrangers();

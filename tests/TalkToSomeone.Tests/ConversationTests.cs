@@ -92,6 +92,29 @@ namespace TalkToSomeone.Tests
             Assert.Equal(new[] { "again", "hello there" }, (await b.Stored(a.Id)).Select(m => m.Text));
         }
 
+        /// <summary>
+        /// An open conversation's contact keeps following the stored one after the contact list has
+        /// taken changes of it: a new message's unread count, then the changes that clearing makes.
+        /// </summary>
+        [Fact]
+        public async Task TheConversationsContactFollowsTheStoredContact()
+        {
+            var (a, b) = await Pair();
+            var contacts = await b.Ui.Run(() => b.State.ContactList);
+            await b.Until(() => contacts.Contacts.Any(c => c.Data.ContactId == a.Id), "B lists A");
+            var partner = await b.Conversation(a.Id);
+            var list = await a.Conversation(b.Id);
+            await a.Ui.Run(() => list.Send("one"));
+            await a.Ui.Run(() => list.Send("two"));
+            await b.Until(() => partner.Contact.Data.UnreadCount == 2 && partner.Contact.Data.LastMessage == "two", "B's conversation counts both");
+            await b.Ui.Run(() => partner.Contact.MarkMessagesAsRead());
+            Assert.Equal(0, (await b.ContactOf(a.Id)).UnreadCount);
+
+            await b.Ui.Run(() => partner.Clear());
+            await b.Ui.Run(() => partner.Contact.Block());
+            await b.Until(() => partner.Contact.GetCommands().Any(c => c.Name == StringTable.Unblock), "B's menu offers Unblock");
+        }
+
         [Fact]
         public async Task DraftSendsTypingOnceAndTheRecorderShowsSpeaking()
         {

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Nine.Storage.Syncing;
 
 namespace Nine.Storage
 {
     /// <summary>
-    /// Raises a delta for every write that changes the inner store, to all subscribers or to
-    /// those of the written key.
+    /// Raises a delta for every write that changes the inner store, to the subscribers of the
+    /// written key first, then to those of all keys.
     /// </summary>
     public class ObservableStorage<T> : IStorage<T>, ISyncSource<T> where T : class
     {
@@ -62,7 +63,7 @@ namespace Nine.Storage
             KeyValuePair<string, Action<Delta<T>>>[] handlers;
             lock (_handlers)
                 handlers = _handlers.ToArray();
-            foreach (var handler in handlers)
+            foreach (var handler in handlers.OrderBy(h => h.Key == null))
             {
                 if (handler.Key == null || handler.Key == delta.Key)
                     handler.Value(delta);

@@ -11,7 +11,7 @@ namespace Nine.Storage
     /// <summary>
     /// The values whose key starts with a prefix, each wrapped by the factory, loaded page by page
     /// and kept in step with the store's changes. Changes are applied on the synchronization
-    /// context of the creator when it has one.
+    /// context of the creator when it has one; of the changes of a key waiting there, the last.
     /// </summary>
     public class StorageCollection<T, TViewModel> : IReadOnlyList<TViewModel>, INotifyCollectionChanged, ISupportIncrementalLoading
         where T : class, IKeyed, new()
@@ -22,6 +22,7 @@ namespace Nine.Storage
         readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
         readonly List<string> _keys = new List<string>();
         readonly List<TViewModel> _items = new List<TViewModel>();
+        readonly Dictionary<string, Delta<T>> _latest = new Dictionary<string, Delta<T>>();
         string _next;
         IDisposable _subscription;
 
@@ -39,7 +40,14 @@ namespace Nine.Storage
             _storage = storage;
             _min = _next = prefix + StorageKey.Separator;
             _factory = factory;
-            _subscription = (storage as Syncing.ISyncSource)?.On<T>(delta => Post(() => OnDelta(delta)));
+            _subscription = (storage as Syncing.ISyncSource)?.On<T>(delta =>
+            {
+                if (delta.Key == null || !delta.Key.StartsWith(_min, StringComparison.Ordinal))
+                    return;
+                lock (_latest)
+                    _latest[delta.Key] = delta;
+                Post(() => OnDelta(delta));
+            });
         }
 
         public StorageCollection(IStorage storage, string prefix, Func<T, TViewModel> factory)
@@ -90,8 +98,13 @@ namespace Nine.Storage
 
         void OnDelta(Delta<T> delta)
         {
-            if (delta.Key == null || !delta.Key.StartsWith(_min, StringComparison.Ordinal))
-                return;
+            lock (_latest)
+            {
+                // A later change of the key is on its way: its value is the one the view models hold.
+                if (_latest[delta.Key] != delta)
+                    return;
+                _latest.Remove(delta.Key);
+            }
 
             var index = _keys.IndexOf(delta.Key);
             if (delta.Action == DeltaAction.Remove)
