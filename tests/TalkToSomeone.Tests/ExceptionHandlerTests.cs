@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using Nine.Service;
+using Nine.Service.Application;
+using Nine.Storage;
+using Nine.Transport;
 using Xunit;
 using static TalkToSomeone.Tests.Wait;
 
@@ -64,6 +69,48 @@ namespace TalkToSomeone.Tests
                 GC.WaitForPendingFinalizers();
                 return Reported(marker);
             });
+        }
+
+        [Fact]
+        public async Task UploadSendsStoredReportsWithTheirCountBeforeDeletingThem()
+        {
+            var storage = new StorageContainer(new MemoryProvider());
+            await storage.Put(new ClientException { Exception = "fifth" });
+            await storage.Put(new ClientException { Exception = "fifth" });
+            var transport = new RecordingTransport();
+            ExceptionHandler.Storage = () => storage;
+            try
+            {
+                ExceptionHandler.Upload(transport);
+                await Until(async () => !(await storage.Range<ClientException>(null, null)).Any(x => x.Exception == "fifth"), "the reports are deleted");
+            }
+            finally
+            {
+                ExceptionHandler.Storage = null;
+            }
+
+            var sent = Assert.Single(transport.Requests, r => (r.Data as ClientException)?.Exception == "fifth");
+            Assert.Equal(2, ((ClientException)sent.Data).Count);
+        }
+
+        class MemoryProvider : StorageProvider
+        {
+            protected override Task<IStorage<T>> CreateAsync<T>() => Task.FromResult<IStorage<T>>(new MemoryStorage<T>());
+        }
+
+        class RecordingTransport : ITransport
+        {
+            public readonly ConcurrentQueue<Request> Requests = new ConcurrentQueue<Request>();
+            public event Action Unauthorized { add { } remove { } }
+
+            public Task<Response> Send(Request request, CancellationToken cancellationToken = default(CancellationToken))
+            {
+                Requests.Enqueue(request);
+                return Task.FromResult<Response>(null);
+            }
+
+            public Task<Response<IReadOnlyList<Response>>> Receive(CancellationToken cancellationToken = default(CancellationToken)) =>
+                throw new NotSupportedException();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

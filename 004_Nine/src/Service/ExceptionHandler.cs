@@ -179,6 +179,7 @@ namespace Nine.Service
                 foreach (var value in values)
                     value.Count = counts[value];
 
+                await Task.WhenAll(values.Select(x => http.Post(x)));
                 await Task.WhenAll(exceptions.Select(x => exceptionStore.Delete<ClientException>(x.GetKey())));
             }
             catch (Exception e)

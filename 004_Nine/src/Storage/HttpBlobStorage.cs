@@ -127,8 +127,9 @@ namespace Nine.Storage
                         this._currentClient = currentClient;
                         return response;
                     }
+                    response.Dispose();
                 }
-                catch
+                catch when (!cancellationToken.IsCancellationRequested)
                 {
                 }
 

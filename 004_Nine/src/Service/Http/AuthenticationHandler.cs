@@ -61,6 +61,7 @@ namespace Nine.Service.Http
                 }
 
                 // 2. Obtains response.
+                message?.Dispose();
                 message = await base.SendAsync(request, cancellationToken).ConfigureAwait(false);
 
                 // 3. Handle unauthorized request by re-athenticate and retry.

@@ -63,7 +63,7 @@ namespace Nine.Service.Http
             })
             {
                 if (BeforeSend != null) BeforeSend(message);
-                HttpResponseMessage response;
+                HttpResponseMessage response = null;
                 try
                 {
                     response = await _client.SendAsync(message).ConfigureAwait(false);
@@ -73,14 +73,16 @@ namespace Nine.Service.Http
                 }
                 catch (Exception ex)
                 {
+                    response?.Dispose();
                     this.UpdateConnectionState(ex);
                     throw;
                 }
 
-                var responses = await HttpHelper
-                    .FromHttpResponseAsync<IEnumerable<JsonResponse>>(_json, response)
-                    .ConfigureAwait(false);
-                response.Dispose();
+                IEnumerable<JsonResponse> responses;
+                using (response)
+                    responses = await HttpHelper
+                        .FromHttpResponseAsync<IEnumerable<JsonResponse>>(_json, response)
+                        .ConfigureAwait(false);
 
                 return responses.Select(ToResponse).ToArray();
             }
@@ -110,7 +112,7 @@ namespace Nine.Service.Http
                 }
 
                 if (BeforeSend != null) BeforeSend(message);
-                HttpResponseMessage response;
+                HttpResponseMessage response = null;
                 try
                 {
                     response = await _client
@@ -132,14 +134,17 @@ namespace Nine.Service.Http
                     response.EnsureSuccessStatusCode();
                     this.UpdateConnectionState(null);
                 }
-                catch (Exception ex) when (!(ex is PackageException))
+                catch (Exception ex)
                 {
-                    this.UpdateConnectionState(ex);
+                    response?.Dispose();
+                    if (!(ex is PackageException))
+                        this.UpdateConnectionState(ex);
                     throw;
                 }
 
-                var data = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                response.Dispose();
+                string data;
+                using (response)
+                    data = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 return new JsonResponseObject(
                     response: new JsonResponse
                     {

@@ -26,7 +26,7 @@ namespace Nine.Service.Http
         public HttpSyncSource(string endpoint, HttpMessageHandler handler = null,TextConverter converter =null)
         {
             _json = new JsonFormatter(converter);
-            _transport = new HttpServiceClient(endpoint, handler) { Timeout = TimeSpan.FromMinutes(1) };
+            _transport = new HttpServiceClient(endpoint, handler, converter) { Timeout = TimeSpan.FromMinutes(1) };
         }
 
         class Disposable : IDisposable

@@ -7,14 +7,20 @@ namespace System.Net.Http
 {
     public class MonoHttpClientHandler : HttpMessageHandler
     {
+        // One handler and invoker serve every request, so connections are pooled between calls.
+        private readonly HttpMessageInvoker _invoker = new HttpMessageInvoker(new HttpClientHandler());
+
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            // A new handler and invoker are built for every request and never disposed, so no
-            // connection state is shared between calls.
-            var httpClientHandler = new HttpClientHandler();
-            var invoker = new HttpMessageInvoker(httpClientHandler);         
-            var result = await invoker.SendAsync(request, cancellationToken).ConfigureAwait(false);
+            var result = await _invoker.SendAsync(request, cancellationToken).ConfigureAwait(false);
             return result;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _invoker.Dispose();
+            base.Dispose(disposing);
         }
     }
 }
