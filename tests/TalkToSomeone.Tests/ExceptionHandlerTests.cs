@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using System.Threading.Tasks;
 using Nine.Service;
 using Nine.Service.Application;
 using Nine.Storage;
-using Nine.Transport;
 using Xunit;
 using static TalkToSomeone.Tests.Wait;
 
@@ -96,21 +93,6 @@ namespace TalkToSomeone.Tests
         class MemoryProvider : StorageProvider
         {
             protected override Task<IStorage<T>> CreateAsync<T>() => Task.FromResult<IStorage<T>>(new MemoryStorage<T>());
-        }
-
-        class RecordingTransport : ITransport
-        {
-            public readonly ConcurrentQueue<Request> Requests = new ConcurrentQueue<Request>();
-            public event Action Unauthorized { add { } remove { } }
-
-            public Task<Response> Send(Request request, CancellationToken cancellationToken = default(CancellationToken))
-            {
-                Requests.Enqueue(request);
-                return Task.FromResult<Response>(null);
-            }
-
-            public Task<Response<IReadOnlyList<Response>>> Receive(CancellationToken cancellationToken = default(CancellationToken)) =>
-                throw new NotSupportedException();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

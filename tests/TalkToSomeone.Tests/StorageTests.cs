@@ -216,12 +216,44 @@ namespace TalkToSomeone.Tests
             await synced.Range("a", "b"); // its sync with the remote starts and waits for the answer
             var add = synced.Add("a1", new Note { Key = "a1" }); // stored locally, held before the remote write
             await Until(() => local.Paused, "the local write");
-            remote.Answer.SetResult(new Note[0]); // the answer predates the write
+            remote.Gate.SetResult(0); // the answer predates the write
             await Until(() => local.Ranges == 2, "the sync reads the local range");
             await Task.Delay(100);
             local.Gate.SetResult(0);
             await add;
             Assert.NotNull(await local.Get("a1"));
+        }
+
+        [Fact]
+        public async Task ACountLimitedRangeSyncsItsPageAndFetchesKeysPastItOnTheirOwn()
+        {
+            var local = new MemoryStorage<Note>();
+            var remote = new HeldRemote();
+            foreach (var key in new[] { "a1", "a2", "a5" })
+                await remote.Store.Add(new Note { Key = key });
+            foreach (var key in new[] { "a1", "a2", "a3", "a4" })
+                await local.Add(new Note { Key = key });
+            var synced = new SyncedStorage<Note>(local, remote);
+            await synced.Range("a", "b", 2);
+            Assert.Null(await synced.Get("a5")); // queued behind the range in flight
+            remote.Gate.SetResult(0);
+            await Until(async () => await local.Get("a5") != null, "a5 past the page is fetched");
+            Assert.Equal(new[] { "a1", "a2", "a3", "a4", "a5" }, (await local.Range(null, null)).Select(n => n.Key));
+        }
+
+        [Fact]
+        public async Task AnOpenRangeIsSyncedAfterABoundedOneWithTheSameStart()
+        {
+            var local = new MemoryStorage<Note>();
+            var remote = new HeldRemote();
+            remote.Gate.SetResult(0);
+            await remote.Store.Add(new Note { Key = "a1" });
+            await remote.Store.Add(new Note { Key = "c1" });
+            var synced = new SyncedStorage<Note>(local, remote);
+            await synced.Range("a", "b");
+            await Until(async () => await local.Get("a1") != null, "the bounded range is synced");
+            await synced.Range("a", null);
+            await Until(async () => await local.Get("c1") != null, "the open range is synced");
         }
 
         [Fact]
@@ -264,12 +296,14 @@ namespace TalkToSomeone.Tests
             public Task<bool> Delete(string key) => _inner.Delete(key);
         }
 
+        /// <summary>A remote that answers ranges from Store once Gate opens; writes do not reach Store.</summary>
         class HeldRemote : IStorage<Note>
         {
-            public readonly TaskCompletionSource<IEnumerable<Note>> Answer = new TaskCompletionSource<IEnumerable<Note>>();
+            public readonly MemoryStorage<Note> Store = new MemoryStorage<Note>();
+            public readonly TaskCompletionSource<int> Gate = new TaskCompletionSource<int>();
 
-            public Task<Note> Get(string key) => Task.FromResult<Note>(null);
-            public Task<IEnumerable<Note>> Range(string minKey, string maxKey, int? count = null) => Answer.Task;
+            public Task<Note> Get(string key) => Store.Get(key);
+            public async Task<IEnumerable<Note>> Range(string minKey, string maxKey, int? count = null) { await Gate.Task; return await Store.Range(minKey, maxKey, count); }
             public Task<bool> Add(string key, Note value) => Task.FromResult(true);
             public Task Put(string key, Note value) => Task.CompletedTask;
             public Task<bool> Delete(string key) => Task.FromResult(true);
@@ -280,21 +314,6 @@ namespace TalkToSomeone.Tests
             public string Key { get; set; }
             public string Text { get; set; }
             public string GetKey() => Key;
-        }
-
-        class RecordingTransport : ITransport
-        {
-            public readonly List<Request> Requests = new List<Request>();
-            public event Action Unauthorized { add { } remove { } }
-
-            public Task<Response> Send(Request request, CancellationToken cancellationToken = default(CancellationToken))
-            {
-                Requests.Add(request);
-                return Task.FromResult<Response>(null);
-            }
-
-            public Task<Response<IReadOnlyList<Response>>> Receive(CancellationToken cancellationToken = default(CancellationToken)) =>
-                throw new NotSupportedException();
         }
     }
 }

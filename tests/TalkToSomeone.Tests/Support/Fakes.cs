@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Nine.Application;
 using Nine.Service;
 using Nine.Service.Messaging;
+using Nine.Transport;
 
 namespace TalkToSomeone.Tests
 {
@@ -65,5 +66,21 @@ namespace TalkToSomeone.Tests
         public PlatformName Platform => PlatformName.Android;
         public Task<ClientInfo> GetAsync() => Task.FromResult(new ClientInfo { DeviceName = "Test", OperatingSystem = PlatformName.Android, OperatingSystemVersion = "1" });
         public Task<string> GetPushNotificationChannelAsync() => Task.FromResult(PushChannel);
+    }
+
+    /// <summary>A transport that keeps each request it is sent and answers null.</summary>
+    public class RecordingTransport : ITransport
+    {
+        public readonly ConcurrentQueue<Request> Requests = new ConcurrentQueue<Request>();
+        public event Action Unauthorized { add { } remove { } }
+
+        public Task<Response> Send(Request request, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            Requests.Enqueue(request);
+            return Task.FromResult<Response>(null);
+        }
+
+        public Task<Response<IReadOnlyList<Response>>> Receive(CancellationToken cancellationToken = default(CancellationToken)) =>
+            throw new NotSupportedException();
     }
 }

@@ -157,7 +157,7 @@ namespace Nine.Storage
 				{
 					return Count >= count && Min == minKey && Max == maxKey;
 				}
-				return string.CompareOrdinal(Min, minKey) <= 0 && string.CompareOrdinal(Max, maxKey) >= 0;
+				return string.CompareOrdinal(Min, minKey) <= 0 && (Max == null || maxKey != null && string.CompareOrdinal(Max, maxKey) >= 0);
 			}
 		}
 
@@ -179,7 +179,8 @@ namespace Nine.Storage
 					{
 						return;
 					}
-					var range = _updatedRanges.FirstOrDefault(r => r.ContainsKey(key));
+					// A finished count-limited range covers only its page, which its range edge holds.
+					var range = _updatedRanges.FirstOrDefault(r => r.ContainsKey(key) && (r.Count == null || !r.Completed));
 					if (range != null)
 					{
 						// A count-limited range may not reach this key. Queue it so it is fetched
@@ -295,7 +296,9 @@ namespace Nine.Storage
 				return;
 			}
 
-			localValues = (await _local.Range(minKey, maxKey, null).ConfigureAwait(false)).ToDictionary(x => x.GetKey());
+			// A full count-limited page covers the range only up to its last key.
+			var edge = count.HasValue && remoteValues.Count >= count ? remoteValues.Keys.Max(StringComparer.Ordinal) : null;
+			localValues = (await _local.Range(minKey, maxKey, null).ConfigureAwait(false)).Where(x => edge == null || string.CompareOrdinal(x.GetKey(), edge) <= 0).ToDictionary(x => x.GetKey());
 
 			// Materialized immediately so the lock and stamp checks happen now, not when the query
 			// is later enumerated.
@@ -320,9 +323,9 @@ namespace Nine.Storage
 			}
 			if (pendingUpdates != null)
 			{
-				// Keys the range did cover were already synced. Only those beyond it need their
+				// Keys the page did cover were already synced. Only those beyond it need their
 				// own fetch.
-				await Task.WhenAll(pendingUpdates.Where(key => !range.ContainsKey(key)).Select(key => Update(key, false)));
+				await Task.WhenAll(pendingUpdates.Where(key => edge != null && string.CompareOrdinal(key, edge) > 0).Select(key => Update(key, false)));
 			}
 		}
 
