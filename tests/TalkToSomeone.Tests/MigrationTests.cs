@@ -44,7 +44,7 @@ namespace TalkToSomeone.Tests
                 {
                     await new DirectoryStorage<Credential>(files, folder, protecter) { IsProtected = true }.Put(credential);
                     foreach (var m in messages)
-                        await new DirectoryStorage<MessageData>(files, folder, protecter).Put(m);
+                        await new DirectoryStorage<MessageData>(files, folder, protecter) { IsProtected = true }.Put(m);
                 }
                 else
                 {

@@ -43,6 +43,27 @@ namespace TalkToSomeone.Tests
         }
 
         [Fact]
+        public async Task ConnectingUndoneWithinTheDebounceIsNeverShown()
+        {
+            var provider = new Provider();
+            var indicator = new ConnectionStateIndicator(provider);
+            var reports = new List<bool>();
+            indicator.ConnectionStateChanged += reports.Add;
+            provider.Report(true);
+            provider.Report(false);
+            await Task.Delay(2500);
+            Assert.Empty(reports);
+            Assert.False(indicator.IsConnecting);
+        }
+
+        class Provider : IConnectionStateProvider
+        {
+            public bool IsConnecting { get; set; }
+            public event Action<bool> ConnectionStateChanged;
+            public void Report(bool connecting) => ConnectionStateChanged?.Invoke(connecting);
+        }
+
+        [Fact]
         public async Task AppStateListenersReceiveMatchMessageAndContactNotifications()
         {
             var a = await Account.Guest(_server.Url);

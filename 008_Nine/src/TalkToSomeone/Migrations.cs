@@ -23,7 +23,7 @@ namespace TalkToSomeone
     {
         private static readonly IFormatter _formatter = new JsonFormatter(null, new JsonConverter[0]);
         private static readonly TimeSpan _maxMigrationTime = TimeSpan.FromSeconds(60);
-        private static readonly List<Type> _protectedTypes = new List<Type> {typeof (Credential), typeof (Profile), typeof (Message)};
+        private static readonly List<Type> _protectedTypes = new List<Type> {typeof (Credential), typeof (Profile), typeof (Message), typeof (MessageData)};
 
         /// <summary>
         /// Never throws. Any failure is swallowed, so a failed migration just leaves the app to
@@ -120,8 +120,8 @@ namespace TalkToSomeone
         private static IStorage<T> GetPreviousStorage<T>(bool isPersisted, IFileStorage storage, IDataProtecter dataProtector)
             where T : class, IKeyed, new()
         {
-            // Credential, Profile and Message are stored encrypted in the folder layout, so they
-            // must be read through the data protector.
+            // Credential, Profile and Message (read here as MessageData) are stored encrypted in
+            // the folder layout, so they must be read through the data protector.
             var isProtected = _protectedTypes.Contains(typeof (T));
             if (isPersisted)
                 return new PersistedStorage<T>(_formatter, "Json");

@@ -193,13 +193,13 @@ namespace TalkToSomeone
         {
             // Clears BackgroundImageId through a Patch on the stored profile rather than by
             // editing Data. OnDataChanged then picks up the new id.
-            return ExceptionHandler.Try<Task<bool>>(async () =>
+            return ExceptionHandler.Try<bool>(async () =>
            {
-               return _context.Storage.Patch<Profile>(_context.UserId, p =>
+               return await _context.Storage.Patch<Profile>(_context.UserId, p =>
                {
                    p.BackgroundImageId = null;
                });
-           }, null);
+           }, false);
         }
 
         public Task ChangeBackground()

@@ -53,8 +53,9 @@ namespace Nine.Transport
                 await Task.Delay(_debounce);
 
                 // If any report arrived during the delay, this switch is dropped.
-                if (stamp == _stamp)
-                    UpdateIsConnecting(connecting); // after debounce
+                if (stamp != _stamp)
+                    return;
+                UpdateIsConnecting(connecting); // after debounce
             }
             else
             {
@@ -63,8 +64,8 @@ namespace Nine.Transport
 
             try
             {
-                // Raised for every change, including a superseded "connecting", and it fires after
-                // the debounce. Subscriber exceptions are swallowed.
+                // Raised for every change that is applied; "connecting" fires after the debounce.
+                // Subscriber exceptions are swallowed.
                 ConnectionStateChanged?.Invoke(connecting);
             }
             catch { }

@@ -28,8 +28,8 @@ namespace Nine.Service.Messaging
         static Dictionary<string, BlobProgress> s_blobUri = new Dictionary<string, BlobProgress>();
 
         /// <summary>
-        /// Shared clock for throttling time labels. It is set at type load and refreshed only once
-        /// by UpdateNow, a second later.
+        /// Shared clock for throttling time labels. It is set at type load and refreshed every
+        /// second by UpdateNow.
         /// </summary>
         static DateTime s_now = DateTime.UtcNow;
         readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
@@ -45,7 +45,7 @@ namespace Nine.Service.Messaging
         DateTime _timeLastUpdated;
 
         /// <summary>
-        /// Fires the delayed refresh of s_now once per process; nothing here reschedules it.
+        /// Starts the refresh of s_now, which reschedules itself every second.
         /// </summary>
         static MessageViewModel()
         {
@@ -61,10 +61,8 @@ namespace Nine.Service.Messaging
             _context = context;
             _host = host;
 
-            int queued;
-            // TryRemove also consumes the queue entry, so only the first view model built for a
-            // key after Send started sees it as still sending.
-            if (!s_sendQueue.TryRemove(message.GetKey(), out queued) && message.Status == MessageStatus.Sending)
+            // Every view model built for a key while its Send runs sees it as still sending.
+            if (!s_sendQueue.ContainsKey(message.GetKey()) && message.Status == MessageStatus.Sending)
                 message.Status = MessageStatus.Failed;
         }
 
@@ -72,6 +70,7 @@ namespace Nine.Service.Messaging
         {
             await Task.Delay(1000).ConfigureAwait(false);
             s_now = DateTime.UtcNow;
+            UpdateNow();
         }
 
         public bool IsPlaying { get; private set; }
@@ -103,8 +102,8 @@ namespace Nine.Service.Messaging
         {
             get
             {
-                // Recomputes at most once per interval of s_now. With s_now rarely advancing, this
-                // mostly runs on first access, when _timeLastUpdated is default(DateTime).
+                // Recomputes at most once per interval of s_now, and always on first access, when
+                // _timeLastUpdated is default(DateTime).
                 if (s_now - _timeLastUpdated > s_timeUpdateInterval)
                     UpdateTime();
                 return _showTime;
@@ -210,6 +209,7 @@ namespace Nine.Service.Messaging
                     message.Status = MessageStatus.Failed;
                     _context.View.UpdateView();
                     await _context.Storage.Put(message);
+                    s_sendQueue.TryRemove(message.GetKey(), out _);
                     throw;
                 }
 
@@ -217,6 +217,7 @@ namespace Nine.Service.Messaging
                 // the local row is deleted before the server version is stored.
                 await _context.Storage.Delete(message);
                 await _context.Storage.Put(sent);
+                s_sendQueue.TryRemove(message.GetKey(), out _);
 
                 // Counts sends only while at or below the review threshold, so the counter stops
                 // growing at MessageToSendBeforeReview + 1.
