@@ -224,20 +224,6 @@ namespace TalkToSomeone.Tests
         }
 
         [Fact]
-        public async Task AMessageStaysSendingWhenItsViewModelIsBuiltAgainDuringTheSend()
-        {
-            var (a, b) = await Pair();
-            var list = await a.Conversation(b.Id);
-            a.Net.Hold = "PUT message";
-            var sending = a.Ui.Run(() => list.Send("wait"));
-            await a.Until(() => list.Messages.Count == 1 && list.Messages[0].IsSending, "the send is held");
-            Assert.True((await a.Ui.Run(() => new MessageViewModel(list.Messages[0].Data, list, a.State))).IsSending);
-            a.Net.Release.SetResult();
-            await sending;
-            await a.Until(() => list.Messages.Single().Data.IsSent, "the message is sent");
-        }
-
-        [Fact]
         public async Task MessageActionsCopyTranslateDeleteAndClear()
         {
             var (a, b) = await Pair();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
 using Nine.Service.Messaging;
@@ -53,6 +54,16 @@ namespace TalkToSomeone.Tests
         }
 
         [Fact]
+        public void MessageIdsAndPhonesFollowTheirPatterns()
+        {
+            bool Valid(Message m) => Validator.TryValidateObject(m, new ValidationContext(m), null, true);
+            Assert.True(Valid(new Message { From = "u1234567", To = "u" + Guid.NewGuid().ToString("N") }));
+            Assert.False(Valid(new Message { From = "u1" }));
+            Assert.False(Valid(new Message { From = "u1234567,{}" }));
+            Assert.True(new RegularExpressionAttribute(Const.Phone).IsValid("+8613800138000"));
+        }
+
+        [Fact]
         public async Task InFlightMessageStaysSendingAndOrphanedOneTurnsFailed()
         {
             var (a, peer) = await Alone();
@@ -64,6 +75,8 @@ namespace TalkToSomeone.Tests
             var sending = a.Ui.Run(() => list.Send("in flight"));
             await a.Until(() => list.Messages.Count == 2, "the message is stored before it is sent");
             Assert.True(await a.Ui.Run(() => list.Messages[1].IsSending && !list.Messages[1].IsSendFailed));
+            // A view model built again while the send runs, as a list refresh does, sees it sending too.
+            Assert.True((await a.Ui.Run(() => new MessageViewModel(list.Messages[1].Data, list, a.State))).IsSending);
 
             a.Net.Release.SetResult();
             await sending;

@@ -17,7 +17,7 @@ namespace Nine.Service
             var response = (await client.Send(new[] { request }).ConfigureAwait(false)).FirstOrDefault();
             if (response != null)
             {
-                if (response.Status != PackageStatus.OK)
+                if (response.Status != PackageStatus.Ok)
                     throw new PackageException(response.Status, $"{request.Method} {request.Type} {request.Id} failed: {response.Status}");
                 return response.GetData<T>() ?? defaultValue;
             }

@@ -148,7 +148,7 @@ namespace Nine.Service.Http
                 return new JsonResponseObject(
                     response: new JsonResponse
                     {
-                        Status = PackageStatus.OK, // HttpClient.Send will throw if fail.
+                        Status = PackageStatus.Ok, // HttpClient.Send will throw if fail.
                         Data = data,
                     },
                     json: _json);

@@ -211,7 +211,7 @@ namespace Nine.Service.Messaging
     public class Match
     {
         [ProtoMember(1)]
-        [System.ComponentModel.DataAnnotations.RegularExpression(@"^([\w{8,256}]+)$")]
+        [System.ComponentModel.DataAnnotations.RegularExpression(@"^(\w{8,256})$")]
         public string UserId { get; set; }
         [ProtoMember(2)]
         [System.ComponentModel.DataAnnotations.Range(2, 2)]

@@ -12,8 +12,8 @@ namespace System.ComponentModel.DataAnnotations
         public const int MaxUrlLength = 2048;
         public const int MaxShortMessageTextLength = 140;
 
-        public const string Id = "^([\\w{8,256}]+)$";
-        public const string Phone = "^([A-Za-z0-9.+=]{8,256}+)$";
+        public const string Id = "^(\\w{8,256})$";
+        public const string Phone = "^([A-Za-z0-9.+=]{8,256})$";
         public const string Name = "^[A-Za-z][A-Za-z0-9._]{2,32}$";
         public const string UserName = "^[A-Za-z][A-Za-z0-9._]{5,20}$";
         /// <summary>
