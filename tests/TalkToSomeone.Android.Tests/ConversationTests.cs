@@ -5,6 +5,8 @@ using Android.App;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
+using Microsoft.Data.Sqlite;
+using Nine.Service;
 using Nine.Service.Messaging;
 using Nine.Storage;
 using SkiaSharp;
@@ -168,6 +170,43 @@ namespace TalkToSomeone.DeviceTests
 
             Host.Invoke(() => ((ListView)screen.FindViewById(Resource.Id.list)).SetSelection(0));
             Until(() => Conversation("c2").Messages.Count > shown);
+        }
+
+        /// <summary>Once a load of older messages has failed, scrolling back to the top loads them again.</summary>
+        [Fact]
+        public void ScrollingBackLoadsOlderMessagesAfterAFailedLoad()
+        {
+            var time = DateTime.UtcNow.AddHours(-1);
+            var screen = Open("c3", state =>
+            {
+                for (var i = 0; i < 40; i++)
+                    state.Storage.Put(new Message { UserId = state.UserId, From = "c3", To = "c3", Id = "m" + i, Text = "t" + i, Time = time.AddSeconds(i), Status = MessageStatus.Sent }).Wait();
+            });
+            var list = (ListView)screen.FindViewById(Resource.Id.list);
+            var failed = false;
+            Func<Exception, bool> seen = e => { failed |= e.StackTrace?.Contains("LoadMoreItemsAsync") == true; return false; };
+            using (var db = new SqliteConnection("Data Source=" + Path.Combine(Application.Context.FilesDir.AbsolutePath, "db", "Message")))
+            {
+                db.Open();
+                Sql(db, "ALTER TABLE Items RENAME TO Away"); // the messages cannot be read for a while
+                ExceptionHandler.Filter += seen;
+                Until(() => Host.Invoke(() => { list.SetSelection(0); return failed; }));
+                ExceptionHandler.Filter -= seen;
+                Sql(db, "ALTER TABLE Away RENAME TO Items");
+            }
+            var shown = Conversation("c3").Messages.Count;
+            Assert.True(shown < 40);
+
+            Until(() => Host.Invoke(() => { list.SetSelection(0); return Conversation("c3").Messages.Count > shown; }));
+        }
+
+        static void Sql(SqliteConnection db, string sql)
+        {
+            using (var command = db.CreateCommand())
+            {
+                command.CommandText = sql;
+                command.ExecuteNonQuery();
+            }
         }
     }
 }

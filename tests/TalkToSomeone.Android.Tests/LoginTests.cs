@@ -54,6 +54,20 @@ namespace TalkToSomeone.DeviceTests
             Screen<LoginActivity>();
         }
 
+        /// <summary>After signing in, back leaves the app instead of going back to the login screen.</summary>
+        [Fact]
+        public void BackAfterSignInDoesNotReturnToTheLoginScreen()
+        {
+            _device.LoggedOut();
+            Click(Resource.Id.loginAnonymous);
+            Screen<MainActivity>();
+            Host.Invoke(() => Host.CurrentActivity.OnBackPressed());
+
+            Until(() => Host.CurrentActivity == null, "on " + Host.CurrentActivity?.GetType().Name);
+            Host.Launch();
+            Screen<MainActivity>();
+        }
+
         /// <summary>A refused sign-in says so, and the login buttons are shown again.</summary>
         [Fact]
         public void AFailedSignInShowsTheButtonsAgain()

@@ -67,7 +67,7 @@ namespace TalkToSomeone
         {
             if (ex != null)
             {
-                ExceptionHandler.Error(ex.InnerException);
+                ExceptionHandler.Error(ex.InnerException ?? new System.Exception(ex.Message));
             }
         }
 

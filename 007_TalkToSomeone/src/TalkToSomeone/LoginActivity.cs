@@ -81,7 +81,7 @@ namespace TalkToSomeone
 				s_authenticate.TrySetException(e);
 				FindViewById(Resource.Id.progress).Visibility = ViewStates.Gone;
 				FindViewById(Resource.Id.login_inputs).Visibility = ViewStates.Visible;
-				FindViewById(Resource.Id.login_privacy).Visibility = ViewStates.Gone;
+				FindViewById(Resource.Id.login_privacy).Visibility = ViewStates.Visible;
 			}
 		}
 

@@ -178,12 +178,18 @@ namespace TalkToSomeone
                     loading++;
                     ExceptionHandler.Try(async () =>
                     {
-                        var index = await _conversation.MessagesLoader.LoadMoreItemsAsync(10);
-                        if (index > 0)
+                        try
                         {
-                            _messageList.SetSelection(index);
+                            var index = await _conversation.MessagesLoader.LoadMoreItemsAsync(10);
+                            if (index > 0)
+                            {
+                                _messageList.SetSelection(index);
+                            }
                         }
-                        loading--;
+                        finally
+                        {
+                            loading--;
+                        }
                     });
                 }
 

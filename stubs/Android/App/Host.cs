@@ -322,7 +322,7 @@ namespace Android.App
             activity.PerformStart();
             activity.PerformResume();
 
-            if ((flags & ActivityFlags.ClearTask) != 0)
+            if ((flags & (ActivityFlags.ClearTask | ActivityFlags.NewTask)) == (ActivityFlags.ClearTask | ActivityFlags.NewTask))
             {
                 foreach (var old in Activities.Where(a => a != activity))
                     old.Finish();

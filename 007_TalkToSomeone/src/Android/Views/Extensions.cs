@@ -98,8 +98,8 @@ namespace Android.Views
 		public static void StartActivityNoBackStack<T>(this Android.App.Activity activity)
 		{
 			var intent = new Android.Content.Intent(activity, typeof(T));
-			// SetFlags replaces any existing flags with only ClearTask on the intent.
-			intent.SetFlags(ActivityFlags.ClearTask);
+			// SetFlags replaces any existing flags; ClearTask takes effect only together with NewTask.
+			intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
 			activity.StartActivity(intent);
 		}
 	}

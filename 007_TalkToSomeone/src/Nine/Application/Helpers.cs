@@ -101,17 +101,23 @@ namespace Nine.Application
 
             // setup the registration
             var tcs = new TaskCompletionSource<string>();
+            Action<string> refreshed = null;
+            refreshed = (token) => { GcmRegistrationService.TokenRefreshed -= refreshed; tcs.TrySetResult(token); };
 
             try
             {
                 GcmRegistrationService.GcmSenderId = _gcmClientId;
-                // The event is static and a handler is added on every call, so each refresh
-                // reaches every waiting task; TrySetResult leaves tasks that are already complete
-                // unchanged.
-                GcmRegistrationService.TokenRefreshed += (token) => tcs.TrySetResult(token);
+                // The event is static: each refresh reaches every waiting task, and each handler
+                // removes itself once its task is complete.
+                GcmRegistrationService.TokenRefreshed += refreshed;
                 GcmRegistrationService.Register(_context);
             }
-            catch { } // fail silently
+            catch
+            {
+                // fail silently: the caller gets null
+                GcmRegistrationService.TokenRefreshed -= refreshed;
+                tcs.TrySetResult(null);
+            }
 
             return tcs.Task;
         }

@@ -35,7 +35,8 @@ namespace Nine.Storage
             {
                 return;
             }
-            result.AddRange(files.Where(x => !x.IsDirectory).Select(x => x.Name));
+            lock (result)
+                result.AddRange(files.Where(x => !x.IsDirectory).Select(x => x.Name));
             await Task.WhenAll(files.Where(x => x.IsDirectory).Select(x => ListFilesAsync(x, result)));
         }
 
