@@ -58,7 +58,7 @@ namespace TalkToSomeone.DeviceTests
             var time = new DateTime(2016, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             new DirectoryStorage<Credential>(files, "Data", protecter) { IsProtected = true }.Put(new Credential { Schema = "Guest", Token = token }).Wait();
             foreach (var m in new[] { new MessageData { From = OldUser, To = "u2", Id = "m1", Text = "hi", Time = time }, new MessageData { From = "u2", To = OldUser, Id = "m2", Text = "yo", Time = time.AddMinutes(1) } })
-                new DirectoryStorage<MessageData>(files, "Data", protecter).Put(m).Wait();
+                new DirectoryStorage<MessageData>(files, "Data", protecter) { IsProtected = true }.Put(m).Wait();
 
             Host.Launch();
             Assert.True(Host.WaitUntil(() => Host.CurrentActivity is LoginActivity && AppState.Instance != null, Timeout));
