@@ -49,8 +49,11 @@ namespace TalkToSomeone.Tests
             Assert.False(list.MessagesLoader.HasMoreItems);
             Assert.Equal(Texts(0, 25), await a.Ui.Run(() => list.Messages.Select(m => m.Data.Text).ToList()));
 
+            var toSend = new List<string>();
+            list.MessageToSendAdded += m => toSend.Add(m.Data.Text);
             await a.Ui.Run(() => list.Send("new"));
             await a.Until(() => list.Messages.Count == 26 && (reversed ? list.Messages.First() : list.Messages.Last()).Data.Text == "new", "a sent message lists as the newest");
+            Assert.Contains("new", await a.Ui.Run(() => toSend.ToList()));
         }
 
         [Fact]

@@ -27,7 +27,10 @@ namespace TalkToSomeone
             var newKey = $"{key}-tint={color}";
             if (!tinted.ContainsKey(newKey))
             {
-                tinted[newKey] = TintCore(key, color).Result;
+                var uri = TintCore(key, color).Result;
+                if (uri == null)
+                    return null;
+                tinted[newKey] = uri;
             }
 
             return tinted[newKey];
@@ -57,7 +60,7 @@ namespace TalkToSomeone
                     var target = new MemoryStream();
                     tintedImage.SaveAsPng(target);
                     target.Seek(0, SeekOrigin.Begin);
-                    newKey = await blob.Put(newKey, target);
+                    newKey = await blob.Put(newKey, target).ConfigureAwait(false);
                     if (string.IsNullOrEmpty(newKey))
                         return null;
 

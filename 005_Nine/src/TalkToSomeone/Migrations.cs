@@ -65,7 +65,12 @@ namespace TalkToSomeone
                 try
                 {
                     // max migration time, since the message might be too many.
-                    await Task.WhenAny(Task.Delay(_maxMigrationTime), MigrateMessageToSqlite(userId, GetPreviousStorage<MessageData>(isPersisted, storage, dataProtector), cts.Token));
+                    var messages = MigrateMessageToSqlite(userId, GetPreviousStorage<MessageData>(isPersisted, storage, dataProtector), cts.Token);
+                    await Task.WhenAny(Task.Delay(_maxMigrationTime), messages);
+
+                    // failed or out of time: the old folders stay, so a later start migrates again.
+                    if (messages.Status != TaskStatus.RanToCompletion || cts.IsCancellationRequested)
+                        return;
                 }
                 catch
                 {

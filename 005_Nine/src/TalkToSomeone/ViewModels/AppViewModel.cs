@@ -59,7 +59,7 @@ namespace TalkToSomeone.ViewModels
 			}
 
 			// if we are allowed to show rate me, we havent rated, and we sent more than the configured number of messages
-			if (_context.Config.ShowRateMe && !profile.Rated && ps.MessagesSent > _context.Config.MessageToSendBeforeReview) {
+			if (_context.Config.ShowRateMe && !profile.Rated && ps != null && ps.MessagesSent > _context.Config.MessageToSendBeforeReview) {
 				await _context.Storage.Patch<Profile> (_context.UserId, p => p.Rated = true);
 
 				if (await _context.UI.Confirm (StringTable.RateMeDescription, StringTable.RateMe, StringTable.Yes))

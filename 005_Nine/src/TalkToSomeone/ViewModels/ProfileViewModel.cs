@@ -57,7 +57,7 @@ namespace TalkToSomeone.ViewModels
     }
 
     public ProfileViewModel(string userId, MessagingContext context, MessagingConfig config)
-      : base(context.UserId, context.Storage)
+      : base(userId, context.Storage)
     {
       _context = context;
       _config = config;
@@ -272,7 +272,7 @@ namespace TalkToSomeone.ViewModels
 
     public Task ResetBackground()
     {
-      return _context.Storage.Patch(_context.UserId, (p) => p.BackgroundImageId = null);
+      return _context.Storage.Patch(Key, (p) => p.BackgroundImageId = null);
     }
 
     public async Task ChangeBackground()

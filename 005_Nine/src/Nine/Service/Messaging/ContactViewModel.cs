@@ -25,7 +25,7 @@ namespace Nine.Service.Messaging
 			get { return this.draftMessage; }
 			internal set
 			{
-				if (String.Equals(this.draftMessage, value, StringComparison.CurrentCultureIgnoreCase))
+				if (String.Equals(this.draftMessage, value, StringComparison.Ordinal))
 					return;
 
 				this.draftMessage = value;
@@ -193,7 +193,7 @@ namespace Nine.Service.Messaging
 		public Task<Stream> ToBarcode(string contactId)
 		{
 			if (String.IsNullOrEmpty(contactId))
-				return null;
+				return Task.FromResult<Stream>(null);
 
 			var writer = new BarcodeWriter();
 			writer.Encode(contactId);

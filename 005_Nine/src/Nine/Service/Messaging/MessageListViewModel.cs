@@ -236,10 +236,10 @@ namespace Nine.Service.Messaging
                 sorted.AddSource(loader);
                 sorted.CollectionChanged += (sender, e) =>
                 {
-                    // Raises MessageToSendAdded only for a single item inserted at the final
-                    // sorted position that this user sent.
+                    // Raises MessageToSendAdded only for a single item inserted at the newest
+                    // sorted position (the first when reversed) that this user sent.
                     if (e.Action == NotifyCollectionChangedAction.Add &&
-                        e.NewStartingIndex == sorted.Count - 1 &&
+                        e.NewStartingIndex == (_isReversed ? 0 : sorted.Count - 1) &&
                         ((MessageViewModel)e.NewItems[0]).SendFromMe)
                     {
                         MessageToSendAdded?.Invoke((MessageViewModel)e.NewItems[0]);
@@ -342,6 +342,7 @@ namespace Nine.Service.Messaging
 
             if (stream == null || !send)
             {
+                stream?.Dispose();
                 return;
             }
 

@@ -193,7 +193,10 @@ namespace Nine.Service.Messaging
         {
             if (!string.IsNullOrEmpty(hash))
             {
-                await _context.Blob.Put(await _context.LocalBlob.Get(hash));
+                using (var stream = await _context.LocalBlob.Get(hash))
+                {
+                    await _context.Blob.Put(stream);
+                }
             }
         }
 
@@ -323,11 +326,13 @@ namespace Nine.Service.Messaging
             try
             {
                 // Save to local disk.
-                var image = await _context.Blob.Get(Data.ImageId);
-                var savedPath = await _context.Media.SaveImageToLibrary(image, Data.ImageId + ".jpg");
-                if (!string.IsNullOrEmpty(savedPath))
+                using (var image = await _context.Blob.Get(Data.ImageId))
                 {
-                    _context.UI.Toast(StringTable.ImageSaved, savedPath);
+                    var savedPath = await _context.Media.SaveImageToLibrary(image, Data.ImageId + ".jpg");
+                    if (!string.IsNullOrEmpty(savedPath))
+                    {
+                        _context.UI.Toast(StringTable.ImageSaved, savedPath);
+                    }
                 }
             }
             catch
@@ -336,14 +341,14 @@ namespace Nine.Service.Messaging
             }
         }
         
-        public Task Delete()
+        public async Task Delete()
         {
             var result = _context.Storage.Delete<Message>(Data.GetKey());
             if (Data.IsSent)
             {
-                _context.Client.Delete<Message>(StorageKey.Get(Data.To, DateTime.MaxValue - Data.Time, Data.IsSent));
+                await _context.Client.Delete<Message>(StorageKey.Get(Data.To, DateTime.MaxValue - Data.Time, Data.IsSent));
             }
-            return result;
+            await result;
         }
 
         public IEnumerable<Command> GetCommands()

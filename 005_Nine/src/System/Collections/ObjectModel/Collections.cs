@@ -142,6 +142,7 @@ namespace System.Collections.ObjectModel
     {
         private INotifyPropertyChanged propertyChanged;
         private INotifyCollectionChanged collectionChanged;
+        private readonly List<IEnumerable<T>> sources = new List<IEnumerable<T>>();
 
         public IComparer<T> Comparer
         {
@@ -170,6 +171,7 @@ namespace System.Collections.ObjectModel
         public void AddSource(IEnumerable<T> source)
         {
             this.Items.AddRange(source);
+            this.sources.Add(source);
 
             var incc = source as INotifyCollectionChanged;
             if (incc != null) incc.CollectionChanged += OnSourceCollectionChanged;
@@ -188,6 +190,7 @@ namespace System.Collections.ObjectModel
             {
                 case NotifyCollectionChangedAction.Reset:
                     this.Items.Clear();
+                    foreach (var source in this.sources) this.Items.AddRange(source);
                     break;
                 case NotifyCollectionChangedAction.Add:
                     this.Items.AddRange(e.NewItems.OfType<T>());

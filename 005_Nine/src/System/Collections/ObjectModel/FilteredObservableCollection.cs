@@ -68,12 +68,9 @@ namespace System.Collections.ObjectModel
 							(item as INotifyPropertyChanged).PropertyChanged -= OnItemPropertyChanged;
 				}
 
-				// _map is cleared but not rebuilt here, so the view stays empty until Predicate is
-				// assigned a different value.
-				_map.Clear();
-				// We don't know about which items were removed, so we raise reset rather than remove.
-				CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-				PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Count"));
+				// We don't know about which items were removed, so the map is rebuilt from what the
+				// source holds now, which raises reset rather than remove.
+				UpdateFilteredItems();
 				return;
 			}
 
@@ -318,7 +315,9 @@ namespace System.Collections.ObjectModel
 				if (notify != null)
 				{
 					hasNotifyPropertyChanged = true;
-					// All items are subscribed, not only those that pass the filter.
+					// All items are subscribed, not only those that pass the filter, and only once
+					// however often the map is rebuilt.
+					notify.PropertyChanged -= OnItemPropertyChanged;
 					notify.PropertyChanged += OnItemPropertyChanged;
 				}
 			}
