@@ -188,10 +188,12 @@ namespace Nine.Service.Messaging
                 try
                 {
                     if (!string.IsNullOrEmpty(message.ImageId))
-                        await _context.Blob.Put(await _context.LocalBlob.Get(message.ImageId));
+                        using (var image = await _context.LocalBlob.Get(message.ImageId))
+                            await _context.Blob.Put(image);
 
                     if (!string.IsNullOrEmpty(message.AudioId))
-                        await _context.Blob.Put(await _context.LocalBlob.Get(message.AudioId));
+                        using (var audio = await _context.LocalBlob.Get(message.AudioId))
+                            await _context.Blob.Put(audio);
 
                     sent = await _context.Transport.Put(message);
 
@@ -436,7 +438,7 @@ namespace Nine.Service.Messaging
             return ExceptionHandler.Try(StringTable.OperationFailed, async () =>
             {
                 // Only offered when ImageId is set (see GetCommands).
-                var stream = await _context.Blob.Get(Data.ImageId);
+                using var stream = await _context.Blob.Get(Data.ImageId);
                 var path = await _context.Media.SaveImageToLibrary(stream, Data.ImageId + ".jpg");
                 if (!string.IsNullOrEmpty(path))
                     _context.UI.Toast(StringTable.ImageSaved, path);
