@@ -154,7 +154,7 @@ namespace TalkToSomeone.DeviceTests
             Until(() => screen.Title == "Bobby");
         }
 
-        /// <summary>Scrolling back to the top loads older messages.</summary>
+        /// <summary>Scrolling back to the top loads older messages, again after a load has failed.</summary>
         [Fact]
         public void ScrollingBackLoadsOlderMessages()
         {
@@ -168,20 +168,6 @@ namespace TalkToSomeone.DeviceTests
             var shown = Conversation("c2").Messages.Count;
             Assert.True(shown < 40);
 
-            Host.Invoke(() => ((ListView)screen.FindViewById(Resource.Id.list)).SetSelection(0));
-            Until(() => Conversation("c2").Messages.Count > shown);
-        }
-
-        /// <summary>Once a load of older messages has failed, scrolling back to the top loads them again.</summary>
-        [Fact]
-        public void ScrollingBackLoadsOlderMessagesAfterAFailedLoad()
-        {
-            var time = DateTime.UtcNow.AddHours(-1);
-            var screen = Open("c3", state =>
-            {
-                for (var i = 0; i < 40; i++)
-                    state.Storage.Put(new Message { UserId = state.UserId, From = "c3", To = "c3", Id = "m" + i, Text = "t" + i, Time = time.AddSeconds(i), Status = MessageStatus.Sent }).Wait();
-            });
             var list = (ListView)screen.FindViewById(Resource.Id.list);
             var failed = false;
             Func<Exception, bool> seen = e => { failed |= e.StackTrace?.Contains("LoadMoreItemsAsync") == true; return false; };
@@ -194,10 +180,9 @@ namespace TalkToSomeone.DeviceTests
                 ExceptionHandler.Filter -= seen;
                 Sql(db, "ALTER TABLE Away RENAME TO Items");
             }
-            var shown = Conversation("c3").Messages.Count;
-            Assert.True(shown < 40);
+            Assert.Equal(shown, Conversation("c2").Messages.Count);
 
-            Until(() => Host.Invoke(() => { list.SetSelection(0); return Conversation("c3").Messages.Count > shown; }));
+            Until(() => Host.Invoke(() => { list.SetSelection(0); return Conversation("c2").Messages.Count > shown; }));
         }
 
         static void Sql(SqliteConnection db, string sql)
