@@ -179,8 +179,7 @@ namespace Nine.Storage
 					{
 						return;
 					}
-					// A finished count-limited range covers only its page, which its range edge holds.
-					var range = _updatedRanges.FirstOrDefault(r => r.ContainsKey(key) && (r.Count == null || !r.Completed));
+					var range = _updatedRanges.FirstOrDefault(r => r.ContainsKey(key));
 					if (range != null)
 					{
 						// A count-limited range may not reach this key. Queue it so it is fetched
@@ -324,8 +323,8 @@ namespace Nine.Storage
 			if (pendingUpdates != null)
 			{
 				// Keys the page did cover were already synced. Only those beyond it need their
-				// own fetch.
-				await Task.WhenAll(pendingUpdates.Where(key => edge != null && string.CompareOrdinal(key, edge) > 0).Select(key => Update(key, false)));
+				// own fetch, forced because the range still claims them.
+				await Task.WhenAll(pendingUpdates.Where(key => edge != null && string.CompareOrdinal(key, edge) > 0).Select(key => Update(key, true)));
 			}
 		}
 
