@@ -34,7 +34,7 @@ namespace TalkToSomeone
 		ObservableCollectionAdapter<MessageViewModel> _messageAdapter;
 		Action _bind;
 
-		// The 008 view models report changes through IView, not PropertyChanged: bind again and
+		// The view models report changes through IView, not PropertyChanged: bind again and
 		// show the rows again (a download or a send has moved on).
 		public void UpdateView(ViewChange change)
 		{
