@@ -1,9 +1,9 @@
 // Stand-in for the ad SDK's custom-event parameter types (package
 // com.google.ads.mediation.customevent), which the binding's CustomEventAdapter references but
-// 001_ComGoogleAds does not declare. No Java VM: only the wrapping constructor that
+// ComGoogleAds does not declare. No Java VM: only the wrapping constructor that
 // Java.Lang.Object.GetObject and JavaCast use.
 //
-// Compiled into 001_ComGoogleAds (see MediationInterfaces.cs for why); empty in Android.Stub.
+// Compiled into ComGoogleAds (see MediationInterfaces.cs for why); empty in Android.Stub.
 #if COM_GOOGLE_ADS_SDK
 using System;
 using Android.Runtime;

@@ -1,9 +1,9 @@
 // Stand-in for the ad SDK's mediation interfaces (package com.google.ads.mediation), which the
-// binding in 001_ComGoogleAds references but does not declare. The SDK itself is not rebuilt and
+// binding in ComGoogleAds references but does not declare. The SDK itself is not rebuilt and
 // there is no Java VM: only the members the binding calls or implements explicitly are declared,
 // and the Invoker classes let Java.Lang.Object.GetObject wrap a "Java" implementation.
 //
-// Compiled into 001_ComGoogleAds (its csproj includes this folder and defines COM_GOOGLE_ADS_SDK),
+// Compiled into ComGoogleAds (its csproj includes this folder and defines COM_GOOGLE_ADS_SDK),
 // not into Android.Stub: IMediationBannerAdapter names Com.Google.Ads.AdSize, which the binding
 // declares, and in the real SDK binding these types live in the same assembly as AdSize.
 // Android.csproj globs this file too; without the symbol it compiles to nothing there.
