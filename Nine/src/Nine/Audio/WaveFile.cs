@@ -20,9 +20,7 @@ namespace Nine.Audio
 
             // The length includes the header, so a 88,200-byte stream at 44,100 bytes per second
             // gives 2.0 seconds.
-            var duration = TimeSpan.FromSeconds((double)(stream.Length) / reader.WaveFormat.AverageBytesPerSecond);
-
-            return duration;
+            return TimeSpan.FromSeconds((double)(stream.Length) / reader.WaveFormat.AverageBytesPerSecond);
         }
     }
 }

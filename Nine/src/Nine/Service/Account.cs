@@ -190,8 +190,7 @@ namespace Nine.Service
                     // Decoded text with no ':' gives no id.
                     if (index >= 0)
                     {
-                        var userId = decoded.Substring(0, index);
-                        return userId;
+                        return decoded.Substring(0, index);
                     }
                     return null;
                 }
@@ -361,8 +360,7 @@ namespace Nine.Service
         {
             try
             {
-                var platform = await info.GetPushNotificationChannelAsync().ConfigureAwait(false);
-                var uri = platform;
+                var channel = await info.GetPushNotificationChannelAsync().ConfigureAwait(false);
                 // The provider's channel string is sent as the URL, and IsSandbox is always false
                 // here.
                 var sandbox = false;
@@ -370,7 +368,7 @@ namespace Nine.Service
                 // Notification.PushChannel
                 await transport.Put(new Service.Notification.PushChannel
                 {
-                    Url = uri,
+                    Url = channel,
                     IsSandbox = sandbox,
                     Platform = Service.Notification.PushChannel.FromName(operatingSystem),
                 });
