@@ -36,11 +36,11 @@ namespace TalkToSomeone
             _contactId = contactId;
         }
 
-        public ContactViewModel(Contact Data, AppState context)
-            : base(Data, context.Storage, context.View, true)
+        public ContactViewModel(Contact contact, AppState context)
+            : base(contact, context.Storage, context.View, true)
         {
             _context = context;
-            _contactId = Data.ContactId;
+            _contactId = contact.ContactId;
         }
 
         internal void SetDraft(string text) => DraftMessage = text;

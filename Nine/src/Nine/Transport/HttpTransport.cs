@@ -69,9 +69,9 @@ namespace Nine.Transport
                     var result = await Task.WhenAny(Task.Delay(timeout), sendTask);
                     if (result == sendTask)
                     {
-                        var result2 = await sendTask;
+                        var response = await sendTask;
                         UpdateConnectionState(connecting: false);
-                        return result2;
+                        return response;
                     }
                     else
                     {
@@ -90,7 +90,7 @@ namespace Nine.Transport
                 // Every failure adds 10 s to later request deadlines: 10 s, 20 s, 30 s and so on.
                 _timeout += 10000;
 
-                var conntecting = true;
+                var connecting = true;
 
                 // Long polls pass timeout 0. For them, a cancellation counts as the caller's
                 // cancellation, not as lost connectivity.
@@ -98,10 +98,10 @@ namespace Nine.Transport
                 {
                     // caller cancelled
                     if (ex is TaskCanceledException || ex is OperationCanceledException)
-                        conntecting = false;
+                        connecting = false;
                 }
 
-                if (conntecting)
+                if (connecting)
                     UpdateConnectionState(connecting: true);
 
                 throw;
