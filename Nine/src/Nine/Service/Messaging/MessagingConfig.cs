@@ -142,7 +142,7 @@ namespace Nine.Service.Messaging
             if (number >= 10)
                 return " " + number;
             else
-                return new string((number.ToString().Cast<char>().Select(x => ChineseNumbers[x - '0'])).ToArray());
+                return new string((number.ToString().Select(x => ChineseNumbers[x - '0'])).ToArray());
         }
 
         public readonly int[] ThemeColors = new[]{
