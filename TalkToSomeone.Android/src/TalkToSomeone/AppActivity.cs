@@ -70,7 +70,7 @@ namespace TalkToSomeone
 
 			var manager = (NotificationManager)GetSystemService(NotificationService);
 			// Clears notification 902 whenever the app is opened from the launcher.
-			manager.Cancel(902);
+			manager.Cancel(AppUI.NotificationId);
 		}
 
 		protected override async void OnStart()

@@ -18,7 +18,7 @@ namespace Nine.Application
 {
     public class AppUI : IAppUI
     {
-        const int NotificationId = 902;
+        internal const int NotificationId = 902;
 
         /// <summary>
         /// The pending notification's answer; NotificationRedirectActivity sets it true.

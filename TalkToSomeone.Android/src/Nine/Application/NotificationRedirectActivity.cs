@@ -25,7 +25,7 @@ namespace Nine.Application
             base.OnDestroy();
 
             if (AppUI._notificationTcs != null && AppUI._notificationTcs.TrySetResult(true))
-                ((NotificationManager)GetSystemService(NotificationService)).Cancel(902);
+                ((NotificationManager)GetSystemService(NotificationService)).Cancel(AppUI.NotificationId);
         }
     }
 }
