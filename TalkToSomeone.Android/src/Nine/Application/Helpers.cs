@@ -21,15 +21,15 @@ namespace Nine.Application
     /// </summary>
     class ClickListener : Java.Lang.Object, Android.Content.IDialogInterfaceOnClickListener, Android.Runtime.IJavaObject, IDisposable, Android.Content.IDialogInterfaceOnCancelListener, Android.Views.IMenuItemOnMenuItemClickListener
     {
-        readonly Action<Android.Content.IDialogInterface, int> action2;
+        readonly Action<Android.Content.IDialogInterface, int> dialogAction;
         readonly Action action;
-        public ClickListener(Action<Android.Content.IDialogInterface, int> action2) { this.action2 = action2; }
+        public ClickListener(Action<Android.Content.IDialogInterface, int> dialogAction) { this.dialogAction = dialogAction; }
         public ClickListener(Action action) { this.action = action; }
-        public void OnClick(Android.Content.IDialogInterface dialog, int which) => action2?.Invoke(dialog, which);
+        public void OnClick(Android.Content.IDialogInterface dialog, int which) => dialogAction?.Invoke(dialog, which);
         /// <summary>
         /// Cancelling a dialog reaches the same delegate, with which set to 0.
         /// </summary>
-        public void OnCancel(Android.Content.IDialogInterface dialog) => action2?.Invoke(dialog, 0);
+        public void OnCancel(Android.Content.IDialogInterface dialog) => dialogAction?.Invoke(dialog, 0);
         public bool OnMenuItemClick(Android.Views.IMenuItem item)
         {
             action?.Invoke();
