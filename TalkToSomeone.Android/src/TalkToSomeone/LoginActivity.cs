@@ -43,10 +43,10 @@ namespace TalkToSomeone
 			FindViewById<TextView>(Resource.Id.login_privacy).MovementMethod = LinkMovementMethod.Instance;
 			FindViewById<TextView>(Resource.Id.login_privacy).TextFormatted = Html.FromHtml(string.Format("{0} <a href=\"http://chat-app.example/privacy\">{1}</a> {2} <a href=\"http://chat-app.example/terms\">{3}</a>", StringTable.VerifyTerms, StringTable.PrivacyPolicy, StringTable.And, StringTable.TermsOfService));
 
-			FindViewById<Button>(Resource.Id.loginAnonymous).Click += (a, b) => Authenticate(() => Account.Guest(ClientOptions.Default.Url, ClientOptions.Default.MessageHandler));
-			FindViewById<ImageButton>(Resource.Id.loginFacebook).Click += (a, b) => Authenticate(() => AuthenticateOAuth(OAuthSettings.Facebook));
-			FindViewById<ImageButton>(Resource.Id.loginMicrosoft).Click += (a, b) => Authenticate(() => AuthenticateOAuth(OAuthSettings.Microsoft));
-			FindViewById<ImageButton>(Resource.Id.loginWeibo).Click += (a, b) => Authenticate(() => AuthenticateOAuth(OAuthSettings.Weibo));
+			FindViewById<Button>(Resource.Id.loginAnonymous).Click += (sender, e) => Authenticate(() => Account.Guest(ClientOptions.Default.Url, ClientOptions.Default.MessageHandler));
+			FindViewById<ImageButton>(Resource.Id.loginFacebook).Click += (sender, e) => Authenticate(() => AuthenticateOAuth(OAuthSettings.Facebook));
+			FindViewById<ImageButton>(Resource.Id.loginMicrosoft).Click += (sender, e) => Authenticate(() => AuthenticateOAuth(OAuthSettings.Microsoft));
+			FindViewById<ImageButton>(Resource.Id.loginWeibo).Click += (sender, e) => Authenticate(() => AuthenticateOAuth(OAuthSettings.Weibo));
 		}
 
 		protected override void OnStart()

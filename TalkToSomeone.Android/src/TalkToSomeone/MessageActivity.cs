@@ -128,12 +128,12 @@ namespace TalkToSomeone
 
 		void SetupFriendRequest(View view)
 		{
-			view.FindViewById<ImageButton>(Resource.Id.accept).Click += (a, b) => 
+			view.FindViewById<ImageButton>(Resource.Id.accept).Click += (sender, e) => 
 			{
 				ExceptionHandler.Try(async () => await _conversation.Contact.SetFavorite(true));
 			};
 
-			view.FindViewById<ImageButton>(Resource.Id.ignore).Click += (a, b) => 
+			view.FindViewById<ImageButton>(Resource.Id.ignore).Click += (sender, e) => 
 			{
 				ExceptionHandler.Try(async () => await _conversation.Contact.IgnoreFriendRequest());
 			};
