@@ -52,12 +52,11 @@ namespace TalkToSomeone
 
 		public View MakeView ()
 		{
-			var view = new MyPhotoView (this) {
+			return new MyPhotoView (this) {
 				LayoutParameters = new FrameLayout.LayoutParams (
 					ViewGroup.LayoutParams.MatchParent, 
 					ViewGroup.LayoutParams.MatchParent)
 			};
-			return view;
 		}
 
 		private class MyPhotoView : ImageView, View.IOnTouchListener

@@ -49,9 +49,7 @@ namespace Nine.Storage
             cs.Write(clearData, 0, clearData.Length);
             cs.Close();
 
-            byte[] encryptedData = ms.ToArray();
-
-            return encryptedData;
+            return ms.ToArray();
         }
 
         public static byte[] Decrypt(byte[] cipherData, byte[] Key, byte[] IV)
@@ -67,9 +65,7 @@ namespace Nine.Storage
             cs.Write(cipherData, 0, cipherData.Length);
             cs.Close();
 
-            byte[] decryptedData = ms.ToArray();
-
-            return decryptedData;
+            return ms.ToArray();
         }
 
         public byte[] Hash(byte[] bytes)
