@@ -92,12 +92,12 @@ namespace Nine.Service
 
 			this.Key = key;
 
-			bool dataLoad = false;
+			bool dataLoaded = false;
 			bool localDataLoaded = false;
 
 			storage.On(key, (T data) =>
 			{
-				dataLoad = true;
+				dataLoaded = true;
 
 				if (data != null)
 				{
@@ -105,7 +105,7 @@ namespace Nine.Service
 					this.OnChanged();
 				}
 
-				if (dataLoad && localDataLoaded)
+				if (dataLoaded && localDataLoaded)
 				{
 					this.loadTcs.TrySetResult(data);
 					this.IsLoading = false;
@@ -122,7 +122,7 @@ namespace Nine.Service
 					this.OnChanged();
 				}
 
-				if (dataLoad && localDataLoaded)
+				if (dataLoaded && localDataLoaded)
 				{
 					this.loadTcs.TrySetResult(this.Data);
 					this.IsLoading = false;
