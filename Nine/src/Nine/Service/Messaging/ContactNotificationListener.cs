@@ -35,7 +35,7 @@ namespace Nine.Service.Messaging
 				if (contact == null)
 				{
 					contactId = value.ContactId;
-					contact = await storage.Get<Contact>(_context.UserId, contactId = value.ContactId);
+					contact = await storage.Get<Contact>(_context.UserId, contactId);
 				}
 
 				if (contact == null)
