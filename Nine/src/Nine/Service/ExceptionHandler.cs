@@ -204,8 +204,7 @@ namespace Nine.Service
         {
             try
             {
-                var text = e.ToString();
-                return text;
+                return e.ToString();
             }
             catch
             {

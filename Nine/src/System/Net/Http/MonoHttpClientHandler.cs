@@ -12,8 +12,7 @@ namespace System.Net.Http
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            var result = await _invoker.SendAsync(request, cancellationToken).ConfigureAwait(false);
-            return result;
+            return await _invoker.SendAsync(request, cancellationToken).ConfigureAwait(false);
         }
 
         protected override void Dispose(bool disposing)
