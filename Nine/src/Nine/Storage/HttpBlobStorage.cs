@@ -12,7 +12,7 @@ namespace Nine.Storage
     public class HttpBlobStorage : IBlobStorage
     {
         private readonly string _endpoint;
-        private readonly HttpClient[] _cndClients;
+        private readonly HttpClient[] _cdnClients;
         private readonly HttpClient _client;
         private int _currentClient;
 
@@ -25,30 +25,30 @@ namespace Nine.Storage
             set
             {
                 _client.Timeout = value;
-                foreach (var client in _cndClients)
+                foreach (var client in _cdnClients)
                     client.Timeout = value;
             }
         }
 
         public IBlobStorage Cache { get; private set; }
 
-        public HttpBlobStorage(string endpoint, string authorization, HttpMessageHandler handler = null, IBlobStorage cache = null, params string[] cndEndpoints)
+        public HttpBlobStorage(string endpoint, string authorization, HttpMessageHandler handler = null, IBlobStorage cache = null, params string[] cdnEndpoints)
         {
             this.Cache = cache;
 
             this._endpoint = endpoint.EndsWith("/") ? endpoint : endpoint + "/";
 
-            for (int i = 0; i < cndEndpoints.Length; i++)
+            for (int i = 0; i < cdnEndpoints.Length; i++)
             {
-                if (!cndEndpoints[i].EndsWith("/"))
-                    cndEndpoints[i] += "/";
+                if (!cdnEndpoints[i].EndsWith("/"))
+                    cdnEndpoints[i] += "/";
             }
 
             this._client = new HttpClient(handler ?? HttpClientSettings.DefaultMessageHandler) { BaseAddress = new Uri(this._endpoint) };
             if (!string.IsNullOrEmpty(authorization))
                 this._client.DefaultRequestHeaders.Add("Authorization", authorization);
-            this._cndClients = cndEndpoints.Select(e => new HttpClient { BaseAddress = new Uri(e) }).ToArray();
-            this._cndClients = _cndClients.Concat(new HttpClient[] { this._client }).ToArray();
+            this._cdnClients = cdnEndpoints.Select(e => new HttpClient { BaseAddress = new Uri(e) }).ToArray();
+            this._cdnClients = _cdnClients.Concat(new HttpClient[] { this._client }).ToArray();
             Timeout = TimeSpan.FromMinutes(3);
         }
 
@@ -117,11 +117,11 @@ namespace Nine.Storage
         private async Task<HttpResponseMessage> GetCore(string key, CancellationToken cancellationToken)
         {
             var currentClient = this._currentClient;
-            for (int i = 0; i < this._cndClients.Length; i++)
+            for (int i = 0; i < this._cdnClients.Length; i++)
             {
                 try
                 {
-                    var response = await this._cndClients[currentClient].GetAsync(key, HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var response = await this._cdnClients[currentClient].GetAsync(key, HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
                     if (response.IsSuccessStatusCode)
                     {
                         this._currentClient = currentClient;
@@ -133,7 +133,7 @@ namespace Nine.Storage
                 {
                 }
 
-                currentClient = (currentClient + 1) % this._cndClients.Length;
+                currentClient = (currentClient + 1) % this._cdnClients.Length;
             }
             return null;
         }
