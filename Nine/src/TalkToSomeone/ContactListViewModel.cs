@@ -38,7 +38,7 @@ namespace TalkToSomeone
             // Comparer is b against a, so later Time sorts first.
             Contacts = new SortedReadOnlyObservableCollection<ContactViewModel>((a, b) => b.Data.Time.CompareTo(a.Data.Time), _collection);
             
-            _collection.CollectionChanged += (a, b) =>
+            _collection.CollectionChanged += (sender, e) =>
             {
                 context.View.UpdateView(ViewChange.Collection);
             };

@@ -82,7 +82,7 @@ namespace TalkToSomeone
             var connects = new StorageCollection<Nine.Service.Connect>(context.Storage, context.UserId).WithAllItems(100);
             // Any add or remove refreshes collection views, so the IsConnectedTo flags are read
             // again.
-            connects.CollectionChanged += (a, b) => context.View.UpdateView(ViewChange.Collection);
+            connects.CollectionChanged += (sender, e) => context.View.UpdateView(ViewChange.Collection);
             Connects = connects;
 
             // Applies the loaded profile's theme, language and background once _context and

@@ -252,15 +252,15 @@ namespace Nine.Service
 
         public static async Task<Account> LoadOrCreate(Func<Task<Account>> create, IStorage storage, string profile = null, Func<Exception, Task> error = null)
         {
-            var ac = await Load(storage, profile);
+            var account = await Load(storage, profile);
             // Keeps calling create until it returns an account. Each exception goes to error, if
             // one is given, and then the loop tries again, so a factory that only fails or returns
             // null keeps this task running.
-            while (ac == null)
+            while (account == null)
             {
                 try
                 {
-                    ac = await create();
+                    account = await create();
                 }
                 catch (Exception e)
                 {
@@ -272,8 +272,8 @@ namespace Nine.Service
             }
             // Saves both loaded and new accounts, so a profile read through the Name, Password or
             // token-decoding paths is rewritten with UserId, Schema and Token.
-            await ac.Save(storage, profile);
-            return ac;
+            await account.Save(storage, profile);
+            return account;
         }
 
         public async Task<Account> Save(IStorage storage, string profile = null)
