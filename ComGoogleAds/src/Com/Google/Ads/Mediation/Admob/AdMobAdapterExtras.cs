@@ -10,12 +10,12 @@
 using System;
 using Android.Runtime;
 
-namespace Com.Google.Ads.Mediation.Solsaro
+namespace Com.Google.Ads.Mediation.Admob
 {
 
-	// Metadata.xml XPath class reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']"
-	[global::Android.Runtime.Register ("com/google/ads/mediation/solsaro/SolsaRoAdapterExtras", DoNotGenerateAcw=true)]
-	public partial class SolsaRoAdapterExtras : global::Java.Lang.Object, global::Com.Google.Ads.Mediation.INetworkExtras
+	// Metadata.xml XPath class reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']"
+	[global::Android.Runtime.Register ("com/google/ads/mediation/admob/AdMobAdapterExtras", DoNotGenerateAcw=true)]
+	public partial class AdMobAdapterExtras : global::Java.Lang.Object, global::Com.Google.Ads.Mediation.INetworkExtras
 	{
 		/// <summary>
 		/// Cached JNI reference to the Java class, shared by every instance; it stays zero until
@@ -28,7 +28,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		internal static IntPtr class_ref {
 			get {
-				return JNIEnv.FindClass ("com/google/ads/mediation/solsaro/SolsaRoAdapterExtras", ref java_class_handle);
+				return JNIEnv.FindClass ("com/google/ads/mediation/admob/AdMobAdapterExtras", ref java_class_handle);
 			}
 		}
 
@@ -45,14 +45,14 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// dispatch virtually; different means a managed subclass.
 		/// </summary>
 		protected override global::System.Type ThresholdType {
-			get { return typeof (SolsaRoAdapterExtras); }
+			get { return typeof (AdMobAdapterExtras); }
 		}
 
 		/// <summary>
 		/// Wraps an existing Java object instead of creating one; transfer says whether this
 		/// wrapper takes over the given reference.
 		/// </summary>
-		protected SolsaRoAdapterExtras (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+		protected AdMobAdapterExtras (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		/// <summary>
 		/// Constructor method ID, looked up on the first use of the no-argument constructor and
@@ -60,7 +60,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static IntPtr id_ctor;
 		[Register (".ctor", "()V", "")]
-		public unsafe SolsaRoAdapterExtras ()
+		public unsafe AdMobAdapterExtras ()
 			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A handle that is already set means the Java object already exists for this peer, so
@@ -71,7 +71,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 			// A managed subclass is created from its own Java type, looked up from GetType()
 			// rather than from class_ref; otherwise the Java object would be a plain base instance
 			// and could not route calls to the subclass's overrides.
-			if (GetType () != typeof (SolsaRoAdapterExtras)) {
+			if (GetType () != typeof (AdMobAdapterExtras)) {
 				SetHandle (JNIEnv.StartCreateInstance (GetType (), "()V", new JValue [0]), JniHandleOwnership.TransferLocalRef);
 				JNIEnv.FinishCreateInstance (Handle, "()V", new JValue [0]);
 			} else {
@@ -88,9 +88,9 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// <summary>
 		/// Method ID of the Java copy constructor, cached on first use like id_ctor.
 		/// </summary>
-		static IntPtr id_ctor_Lcom_google_ads_mediation_solsaro_SolsaRoAdapterExtras_;
-		[Register (".ctor", "(Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;)V", "")]
-		public unsafe SolsaRoAdapterExtras (global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras p0)
+		static IntPtr id_ctor_Lcom_google_ads_mediation_admob_AdMobAdapterExtras_;
+		[Register (".ctor", "(Lcom/google/ads/mediation/admob/AdMobAdapterExtras;)V", "")]
+		public unsafe AdMobAdapterExtras (global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras p0)
 			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (Handle != IntPtr.Zero)
@@ -98,14 +98,14 @@ namespace Com.Google.Ads.Mediation.Solsaro
 
 			// Follows the same two paths as the no-argument constructor, with p0's Java handle
 			// passed as the single constructor argument.
-			if (GetType () != typeof (SolsaRoAdapterExtras)) {
-				SetHandle (JNIEnv.StartCreateInstance (GetType (), "(Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;)V", new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-				JNIEnv.FinishCreateInstance (Handle, "(Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;)V", new JValue (p0));
+			if (GetType () != typeof (AdMobAdapterExtras)) {
+				SetHandle (JNIEnv.StartCreateInstance (GetType (), "(Lcom/google/ads/mediation/admob/AdMobAdapterExtras;)V", new JValue (p0)), JniHandleOwnership.TransferLocalRef);
+				JNIEnv.FinishCreateInstance (Handle, "(Lcom/google/ads/mediation/admob/AdMobAdapterExtras;)V", new JValue (p0));
 			} else {
-				if (id_ctor_Lcom_google_ads_mediation_solsaro_SolsaRoAdapterExtras_ == IntPtr.Zero)
-					id_ctor_Lcom_google_ads_mediation_solsaro_SolsaRoAdapterExtras_ = JNIEnv.GetMethodID (class_ref, "<init>", "(Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;)V");
-				SetHandle (JNIEnv.StartCreateInstance (class_ref, id_ctor_Lcom_google_ads_mediation_solsaro_SolsaRoAdapterExtras_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
-				JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_Lcom_google_ads_mediation_solsaro_SolsaRoAdapterExtras_, new JValue (p0));
+				if (id_ctor_Lcom_google_ads_mediation_admob_AdMobAdapterExtras_ == IntPtr.Zero)
+					id_ctor_Lcom_google_ads_mediation_admob_AdMobAdapterExtras_ = JNIEnv.GetMethodID (class_ref, "<init>", "(Lcom/google/ads/mediation/admob/AdMobAdapterExtras;)V");
+				SetHandle (JNIEnv.StartCreateInstance (class_ref, id_ctor_Lcom_google_ads_mediation_admob_AdMobAdapterExtras_, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
+				JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_Lcom_google_ads_mediation_admob_AdMobAdapterExtras_, new JValue (p0));
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		static IntPtr n_GetExtras (IntPtr jnienv, IntPtr native__this)
 		{
 			// DoNotTransfer, because the Java caller still owns the reference to its own object.
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// Reads the Extras property, which a subclass may override, and hands Java a new local
 			// reference to a map holding the result.
 			return JavaDictionary<string, global::Java.Lang.Object>.ToLocalJniHandle (__this.Extras);
@@ -141,7 +141,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		#pragma warning restore 0169
 
 		static IntPtr id_getExtras;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='getExtras' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='getExtras' and count(parameter)=0]"
 		public virtual unsafe global::System.Collections.Generic.IDictionary<string, global::Java.Lang.Object> Extras {
 			[Register ("getExtras", "()Ljava/util/Map;", "GetGetExtrasHandler")]
 			get {
@@ -183,7 +183,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static bool n_GetPlusOneOptOut (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.PlusOneOptOut;
 		}
 
@@ -194,7 +194,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// PlusOneOptOut raise a build warning.
 		/// </summary>
 		static IntPtr id_getPlusOneOptOut;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='getPlusOneOptOut' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='getPlusOneOptOut' and count(parameter)=0]"
 		[global::System.ObsoleteAttribute (@"deprecated")]
 		public virtual unsafe bool PlusOneOptOut {
 			[Register ("getPlusOneOptOut", "()Z", "GetGetPlusOneOptOutHandler")]
@@ -231,7 +231,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static bool n_GetUseExactAdSize (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return __this.UseExactAdSize;
 		}
 
@@ -241,7 +241,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// Cached ID of getUseExactAdSize, resolved on the first read of the property.
 		/// </summary>
 		static IntPtr id_getUseExactAdSize;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='getUseExactAdSize' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='getUseExactAdSize' and count(parameter)=0]"
 		public virtual unsafe bool UseExactAdSize {
 			[Register ("getUseExactAdSize", "()Z", "GetGetUseExactAdSizeHandler")]
 			get {
@@ -276,7 +276,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static IntPtr n_AddExtra_Ljava_lang_String_Ljava_lang_Object_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The Java string and the argument object are both read without taking ownership,
 			// because Java keeps those references.
 			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
@@ -293,12 +293,12 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// Cached ID of addExtra, filled in on the first call.
 		/// </summary>
 		static IntPtr id_addExtra_Ljava_lang_String_Ljava_lang_Object_;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='addExtra' and count(parameter)=2 and parameter[1][@type='java.lang.String'] and parameter[2][@type='java.lang.Object']]"
-		[Register ("addExtra", "(Ljava/lang/String;Ljava/lang/Object;)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;", "GetAddExtra_Ljava_lang_String_Ljava_lang_Object_Handler")]
-		public virtual unsafe global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras AddExtra (string p0, global::Java.Lang.Object p1)
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='addExtra' and count(parameter)=2 and parameter[1][@type='java.lang.String'] and parameter[2][@type='java.lang.Object']]"
+		[Register ("addExtra", "(Ljava/lang/String;Ljava/lang/Object;)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;", "GetAddExtra_Ljava_lang_String_Ljava_lang_Object_Handler")]
+		public virtual unsafe global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras AddExtra (string p0, global::Java.Lang.Object p1)
 		{
 			if (id_addExtra_Ljava_lang_String_Ljava_lang_Object_ == IntPtr.Zero)
-				id_addExtra_Ljava_lang_String_Ljava_lang_Object_ = JNIEnv.GetMethodID (class_ref, "addExtra", "(Ljava/lang/String;Ljava/lang/Object;)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;");
+				id_addExtra_Ljava_lang_String_Ljava_lang_Object_ = JNIEnv.GetMethodID (class_ref, "addExtra", "(Ljava/lang/String;Ljava/lang/Object;)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;");
 			// NewString creates a Java string held by a local reference. The finally block deletes
 			// it whether the call returns or throws, because local references stay alive until
 			// they are freed or the native frame ends, and the table that holds them is limited.
@@ -307,9 +307,9 @@ namespace Com.Google.Ads.Mediation.Solsaro
 				// p1 is passed as its existing Java handle, so only the key needs converting.
 				// GetObject wraps the returned Java object and takes over its local reference.
 				if (GetType () == ThresholdType)
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_addExtra_Ljava_lang_String_Ljava_lang_Object_, new JValue (native_p0), new JValue (p1)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_addExtra_Ljava_lang_String_Ljava_lang_Object_, new JValue (native_p0), new JValue (p1)), JniHandleOwnership.TransferLocalRef);
 				else
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "addExtra", "(Ljava/lang/String;Ljava/lang/Object;)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;"), new JValue (native_p0), new JValue (p1)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "addExtra", "(Ljava/lang/String;Ljava/lang/Object;)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;"), new JValue (native_p0), new JValue (p1)), JniHandleOwnership.TransferLocalRef);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
@@ -333,7 +333,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static IntPtr n_ClearExtras (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.ToLocalJniHandle (__this.ClearExtras ());
 		}
 
@@ -343,19 +343,19 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// Cached ID of clearExtras, resolved on the first call.
 		/// </summary>
 		static IntPtr id_clearExtras;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='clearExtras' and count(parameter)=0]"
-		[Register ("clearExtras", "()Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;", "GetClearExtrasHandler")]
-		public virtual unsafe global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras ClearExtras ()
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='clearExtras' and count(parameter)=0]"
+		[Register ("clearExtras", "()Lcom/google/ads/mediation/admob/AdMobAdapterExtras;", "GetClearExtrasHandler")]
+		public virtual unsafe global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras ClearExtras ()
 		{
 			if (id_clearExtras == IntPtr.Zero)
-				id_clearExtras = JNIEnv.GetMethodID (class_ref, "clearExtras", "()Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;");
+				id_clearExtras = JNIEnv.GetMethodID (class_ref, "clearExtras", "()Lcom/google/ads/mediation/admob/AdMobAdapterExtras;");
 			try {
 				// Takes no arguments, so the finally block has nothing to free; the result is
 				// wrapped the same way as AddExtra's.
 				if (GetType () == ThresholdType)
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_clearExtras), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_clearExtras), JniHandleOwnership.TransferLocalRef);
 				else
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "clearExtras", "()Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;")), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "clearExtras", "()Lcom/google/ads/mediation/admob/AdMobAdapterExtras;")), JniHandleOwnership.TransferLocalRef);
 			} finally {
 			}
 		}
@@ -374,7 +374,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 
 		static IntPtr n_SetExtras_Ljava_util_Map_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The incoming Java map is wrapped without taking its reference, so the caller's
 			// reference stays valid after the managed SetExtras returns.
 			global::System.Collections.Generic.IDictionary<string, global::Java.Lang.Object> p0 = JavaDictionary<string, global::Java.Lang.Object>.FromJniHandle (native_p0, JniHandleOwnership.DoNotTransfer);
@@ -388,20 +388,20 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// Cached ID of setExtras, looked up on the first call.
 		/// </summary>
 		static IntPtr id_setExtras_Ljava_util_Map_;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='setExtras' and count(parameter)=1 and parameter[1][@type='java.util.Map']]"
-		[Register ("setExtras", "(Ljava/util/Map;)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;", "GetSetExtras_Ljava_util_Map_Handler")]
-		public virtual unsafe global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras SetExtras (global::System.Collections.Generic.IDictionary<string, global::Java.Lang.Object> p0)
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='setExtras' and count(parameter)=1 and parameter[1][@type='java.util.Map']]"
+		[Register ("setExtras", "(Ljava/util/Map;)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;", "GetSetExtras_Ljava_util_Map_Handler")]
+		public virtual unsafe global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras SetExtras (global::System.Collections.Generic.IDictionary<string, global::Java.Lang.Object> p0)
 		{
 			if (id_setExtras_Ljava_util_Map_ == IntPtr.Zero)
-				id_setExtras_Ljava_util_Map_ = JNIEnv.GetMethodID (class_ref, "setExtras", "(Ljava/util/Map;)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;");
+				id_setExtras_Ljava_util_Map_ = JNIEnv.GetMethodID (class_ref, "setExtras", "(Ljava/util/Map;)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;");
 			// ToLocalJniHandle turns the dictionary into a local reference to a Java map. Like
 			// AddExtra's string, it must be deleted in the finally block.
 			IntPtr native_p0 = JavaDictionary<string, global::Java.Lang.Object>.ToLocalJniHandle (p0);
 			try {
 				if (GetType () == ThresholdType)
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_setExtras_Ljava_util_Map_, new JValue (native_p0)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_setExtras_Ljava_util_Map_, new JValue (native_p0)), JniHandleOwnership.TransferLocalRef);
 				else
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setExtras", "(Ljava/util/Map;)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;"), new JValue (native_p0)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setExtras", "(Ljava/util/Map;)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;"), new JValue (native_p0)), JniHandleOwnership.TransferLocalRef);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
@@ -425,7 +425,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static IntPtr n_SetPlusOneOptOut_Z (IntPtr jnienv, IntPtr native__this, bool p0)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.ToLocalJniHandle (__this.SetPlusOneOptOut (p0));
 		}
 
@@ -435,19 +435,19 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// Cached ID of setPlusOneOptOut, filled in on the first call.
 		/// </summary>
 		static IntPtr id_setPlusOneOptOut_Z;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='setPlusOneOptOut' and count(parameter)=1 and parameter[1][@type='boolean']]"
-		[Register ("setPlusOneOptOut", "(Z)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;", "GetSetPlusOneOptOut_ZHandler")]
-		public virtual unsafe global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras SetPlusOneOptOut (bool p0)
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='setPlusOneOptOut' and count(parameter)=1 and parameter[1][@type='boolean']]"
+		[Register ("setPlusOneOptOut", "(Z)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;", "GetSetPlusOneOptOut_ZHandler")]
+		public virtual unsafe global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras SetPlusOneOptOut (bool p0)
 		{
 			if (id_setPlusOneOptOut_Z == IntPtr.Zero)
-				id_setPlusOneOptOut_Z = JNIEnv.GetMethodID (class_ref, "setPlusOneOptOut", "(Z)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;");
+				id_setPlusOneOptOut_Z = JNIEnv.GetMethodID (class_ref, "setPlusOneOptOut", "(Z)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;");
 			try {
 				// The bool goes over by value inside a JValue, so no local reference is created
 				// and the finally block frees nothing.
 				if (GetType () == ThresholdType)
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_setPlusOneOptOut_Z, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_setPlusOneOptOut_Z, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 				else
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPlusOneOptOut", "(Z)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;"), new JValue (p0)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPlusOneOptOut", "(Z)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;"), new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 			} finally {
 			}
 		}
@@ -470,7 +470,7 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// </summary>
 		static IntPtr n_SetUseExactAdSize_Z (IntPtr jnienv, IntPtr native__this, bool p0)
 		{
-			global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras __this = global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			return JNIEnv.ToLocalJniHandle (__this.SetUseExactAdSize (p0));
 		}
 
@@ -480,19 +480,19 @@ namespace Com.Google.Ads.Mediation.Solsaro
 		/// Cached ID of setUseExactAdSize, resolved on the first call.
 		/// </summary>
 		static IntPtr id_setUseExactAdSize_Z;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.solsaro']/class[@name='SolsaRoAdapterExtras']/method[@name='setUseExactAdSize' and count(parameter)=1 and parameter[1][@type='boolean']]"
-		[Register ("setUseExactAdSize", "(Z)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;", "GetSetUseExactAdSize_ZHandler")]
-		public virtual unsafe global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras SetUseExactAdSize (bool p0)
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.google.ads.mediation.admob']/class[@name='AdMobAdapterExtras']/method[@name='setUseExactAdSize' and count(parameter)=1 and parameter[1][@type='boolean']]"
+		[Register ("setUseExactAdSize", "(Z)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;", "GetSetUseExactAdSize_ZHandler")]
+		public virtual unsafe global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras SetUseExactAdSize (bool p0)
 		{
 			if (id_setUseExactAdSize_Z == IntPtr.Zero)
-				id_setUseExactAdSize_Z = JNIEnv.GetMethodID (class_ref, "setUseExactAdSize", "(Z)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;");
+				id_setUseExactAdSize_Z = JNIEnv.GetMethodID (class_ref, "setUseExactAdSize", "(Z)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;");
 			try {
 				// As in the other setters, a subclass instance takes the non-virtual branch, so
 				// Java's own setter body runs instead of looping back into a managed override.
 				if (GetType () == ThresholdType)
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_setUseExactAdSize_Z, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallObjectMethod (Handle, id_setUseExactAdSize_Z, new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 				else
-					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Solsaro.SolsaRoAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setUseExactAdSize", "(Z)Lcom/google/ads/mediation/solsaro/SolsaRoAdapterExtras;"), new JValue (p0)), JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::Com.Google.Ads.Mediation.Admob.AdMobAdapterExtras> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setUseExactAdSize", "(Z)Lcom/google/ads/mediation/admob/AdMobAdapterExtras;"), new JValue (p0)), JniHandleOwnership.TransferLocalRef);
 			} finally {
 			}
 		}
