@@ -8,7 +8,7 @@ namespace Nine.Service.Advertising
     {
         None,
         PubCenter,
-        Solsaro,
+        Admob,
         MsnAd,
         Smartmad,
         Smaato,
